@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty plain class with no members.
+/// </summary>
+public class AdInfo {
+}

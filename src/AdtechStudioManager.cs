@@ -1,0 +1,16 @@
+/// <summary>
+/// AdtechStudioManager
+/// </summary>
+public class AdtechStudioManager : UnityEngine.MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+}

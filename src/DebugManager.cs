@@ -1,0 +1,5 @@
+/// <summary>
+/// DebugManager
+/// </summary>
+public class DebugManager : UnityEngine.MonoBehaviour {
+}
