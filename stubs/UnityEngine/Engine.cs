@@ -221,10 +221,26 @@ namespace UnityEngine
 			return typeof(GameObject);
 		}
 
+		static Type ScriptNamed(string name)
+		{
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+				if (a.IsDynamic || a.GetName().Name == "UnityEngine") continue;
+				Type t = a.GetType(name, false);
+				if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract) return t;
+			}
+			return null;
+		}
+
 		internal static Object Placeholder(string name, Type type)
 		{
 			Object o;
-			if (type == typeof(GameObject) || type == typeof(Object)) o = new GameObject(name, true);
+			if (type == typeof(GameObject) || type == typeof(Object)) {
+				// A prefab keeps the project's script of its own name, where there is one.
+				GameObject prefab = new GameObject(name, true);
+				Type script = ScriptNamed(name);
+				if (script != null) prefab.AddComponent(script);
+				o = prefab;
+			}
 			else if (typeof(Component).IsAssignableFrom(type)) o = new GameObject(name, true).AddComponent(type);
 			else if (type == typeof(Texture) || type == typeof(Texture2D)) o = new Texture2D(4, 4);
 			else if (type == typeof(Material)) o = new Material((Shader)null);

@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
-		static readonly Dictionary<string, Type> scenes = new Dictionary<string, Type>();
+		static readonly Dictionary<string, Type> scenes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string pendingScene;
 		static bool pendingAdditive;
@@ -47,7 +47,7 @@ namespace UnityEngine
 		/// <summary>Runs one frame.</summary>
 		public static void Step()
 		{
-			WaitForDownloads();
+			WWW.WaitForAny(16);
 			Time.Advance();
 			Input.BeginFrame();
 			foreach (Behaviour b in Live()) if (!b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
@@ -200,12 +200,6 @@ namespace UnityEngine
 			}
 		}
 
-		// While a coroutine waits on a download, frames keep pace with the clock.
-		static void WaitForDownloads()
-		{
-			foreach (Coroutine co in coroutines)
-				if (co.waitFor is WWW www && !www.isDone) { www.Wait(16); return; }
-		}
 
 		// ---- Invoke
 		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)

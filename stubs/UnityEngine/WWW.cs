@@ -12,6 +12,7 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly List<WWW> pending = new List<WWW>();
 		readonly Task task;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
@@ -25,6 +26,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			task = Send(postData, headers);
+			lock (pending) pending.Add(this);
 		}
 		WWW(string url, int version)
 		{
@@ -34,6 +36,7 @@ namespace UnityEngine
 				m_Bytes = cached.bytes;
 				task = Task.CompletedTask;
 			} else task = Send(null, null);
+			lock (pending) pending.Add(this);
 		}
 
 		async Task Send(byte[] postData, Dictionary<string, string> headers)
@@ -57,7 +60,17 @@ namespace UnityEngine
 			}
 		}
 
-		internal void Wait(int milliseconds) { task.Wait(milliseconds); }
+		/// <summary>While a download is under way, a frame waits up to this long for it, so frames
+		/// keep pace with the clock.</summary>
+		internal static void WaitForAny(int milliseconds)
+		{
+			Task[] open;
+			lock (pending) {
+				pending.RemoveAll(w => w.task.IsCompleted);
+				open = pending.Select(w => w.task).ToArray();
+			}
+			if (open.Length > 0) Task.WaitAny(open, milliseconds);
+		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, version); }
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url, version); }
