@@ -32,7 +32,7 @@ public class EnemyGoast : Enemy
         // The rank rises every 200 stages and indexes readRankTable, so the stage number must stay
         // within that table's length.
         int rank = GameManager.GetStageNumber() / 200;
-        moveVelocity = (speed * EnemyParameter.readRankTable[(int)EnemyParameter.SHOT_TYPE.NORMAL][rank]);
-        nowVelocity = (speed * EnemyParameter.readRankTable[(int)EnemyParameter.SHOT_TYPE.NORMAL][rank]);
+        moveVelocity = (speed * EnemyParameter.readRankTable[(int)EnemyParameter.RATIO_MENU.MOVE_VELOCITY][rank]);
+        nowVelocity = (speed * EnemyParameter.readRankTable[(int)EnemyParameter.RATIO_MENU.MOVE_VELOCITY][rank]);
     }
 }

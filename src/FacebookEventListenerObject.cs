@@ -137,7 +137,7 @@ public class FacebookEventListenerObject : FacebookEventListener {
 	/// </summary>
 	protected override void shareDialogFailedEvent( P31Error error )
 	{
-		base.reauthorizationFailedEvent ( error );
+		base.shareDialogFailedEvent ( error );
 		m_State[(int)eState.shareDialogFailedEvent] = true;
 		Debug.Log ( "*************** facebook shareDialogFailedEvent ***************" );
 	}
@@ -145,7 +145,7 @@ public class FacebookEventListenerObject : FacebookEventListener {
 	/// <summary>
 	/// Sets Share Dialog Succeeded Event.
 	/// </summary>
-	protected virtual void shareDialogSucceededEvent( Dictionary<string,object> dict )
+	protected override void shareDialogSucceededEvent( Dictionary<string,object> dict )
 	{
 		base.shareDialogSucceededEvent ( dict );
 		m_State[(int)eState.shareDialogSucceededEvent] = true;

@@ -388,6 +388,7 @@ public class NetworkUtility : MonoSingleton<NetworkUtility> {
 	private string _GetUrl(eStub stub){
 		
 		string url = null;
+		string LANVIVIA_URL = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? NetworkUtility.LANVIVIA_URL;	// server base: env GAME_SERVER_URL, else the constant
 		
 		
 		switch(stub){

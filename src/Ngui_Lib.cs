@@ -100,7 +100,11 @@ public class Ngui_Lib : MonoBehaviour
         atlas.spriteMaterial = mat;
     }
 
-    public void create_sprite(GameObject obj, string name, string spr_name, Vector3 vec, Int32 depth, POS type )
+    // Without a depth the sprite lies at 0, the depth the screens give their window and banner
+    // backgrounds.
+    public void create_sprite(GameObject obj, string name, string spr_name, Vector3 vec, POS type) { create_sprite(obj, name, spr_name, vec, 0, type); }
+
+    public void create_sprite(GameObject obj, string name, string spr_name, Vector3 vec, Int32 depth, POS type = POS.CC )
     {
         UISprite spr;
 

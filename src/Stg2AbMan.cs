@@ -29,7 +29,7 @@ public class Stg2AbMan : MonoSingleton<Stg2AbMan> {
         m_EndProgress = 0;
 		//ServerURLを設定
         //バージョンに応じたフォルダ名をURLに付与
-		m_ServerUrl = "https://cdn.example/asset/";
+		m_ServerUrl = Environment.GetEnvironmentVariable("ASSET_SERVER_URL") ?? "https://cdn.example/asset/";
 		// Bundles are read from a folder per app version.
 		m_ServerUrl += "android/" + GameConfig.APP_VERSION + "/";
 		

@@ -2081,8 +2081,8 @@ public class ngui_interface : MonoBehaviour {
 			break;
 		case 10:
 			//新storeシステム
-			string P_id = StoreData.ItemData[(int)StoreData.StoreItemList.order_03].product_id;
-			bool standard_mode = StoreData.ItemData[(int)StoreData.StoreItemList.order_03].consume;
+			string P_id = StoreData.ItemData[9].product_id;
+			bool standard_mode = StoreData.ItemData[9].consume;
 			MonoSingleton<Stg2StoreMan>.instance.Purchase(P_id,standard_mode);		//新storeシステム通信開始
 			store_sequence = 20;
 			break;

@@ -124,13 +124,28 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+		static string s_Last;
+		static int s_Repeats;
+
+		// Like the console's Collapse: a message repeated at once is counted, not printed again.
+		static void Write(string line)
+		{
+			if (line == s_Last) { s_Repeats++; return; }
+			if (s_Repeats > 0) Console.WriteLine("(repeated " + s_Repeats + " more times)");
+			s_Last = line;
+			s_Repeats = 0;
+			Console.WriteLine(line);
+		}
+
+		public static void Log(object message) { Write(message?.ToString()); }
+		public static void LogWarning(object message) { Write("Warning: " + message); }
+		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogException(Exception e)
 		{
-			string at = (e.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim();
-			Console.WriteLine(e.GetType().Name + ": " + e.Message + (string.IsNullOrEmpty(at) ? "" : " " + at));
+			// Where it happened: the first frame outside the engine stand-in.
+			string[] frames = (e.StackTrace ?? "").Split('\n').Select(f => f.Trim()).ToArray();
+			string at = frames.FirstOrDefault(f => !f.StartsWith("at UnityEngine.") && !f.StartsWith("at System.")) ?? frames.FirstOrDefault();
+			Write(e.GetType().Name + ": " + e.Message + (string.IsNullOrEmpty(at) ? "" : " " + at));
 		}
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
@@ -216,8 +231,8 @@ namespace UnityEngine
 		static Type GuessType(string path)
 		{
 			string p = path.ToLowerInvariant();
-			if (p.Contains("material")) return typeof(Material);
-			if (p.Contains("tex") || p.Contains("/back/") || p.Contains("boss_st") || p.Contains("picture")) return typeof(Texture2D);
+			if (p.Contains("materials/") || p.Contains("/boss_st")) return typeof(Material);
+			if (p.Contains("tex") || p.Contains("/back/") || p.Contains("/vpad/") || p.Contains("profilepic") || p.StartsWith("true/effect/")) return typeof(Texture2D);
 			return typeof(GameObject);
 		}
 
@@ -236,7 +251,7 @@ namespace UnityEngine
 			Object o;
 			if (type == typeof(GameObject) || type == typeof(Object)) {
 				// A prefab keeps the project's script of its own name, where there is one.
-				GameObject prefab = new GameObject(name, true);
+				GameObject prefab = new GameObject(name, true) { placeholder = true };
 				Type script = ScriptNamed(name);
 				if (script != null) prefab.AddComponent(script);
 				o = prefab;

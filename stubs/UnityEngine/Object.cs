@@ -86,6 +86,9 @@ namespace UnityEngine
 		internal bool activeSelfFlag = true;
 		internal bool keepOnLoad;
 		internal bool isAsset;
+		// Made from a blank prefab placeholder: it stands for a prefab whose contents are not
+		// here, so it gives a blank component of any type asked of it.
+		internal bool placeholder;
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 
@@ -152,11 +155,32 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed); }
-		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => !((Component)(object)c).m_Destroyed); }
+		public Component GetComponent(Type type)
+		{
+			Component found = components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
+			if (found == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component)) found = AddComponent(type);
+			return found;
+		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(string type)
 		{
-			return components.FirstOrDefault(c => !c.m_Destroyed && TypeNamed(c.GetType(), type));
+			Component found = components.FirstOrDefault(c => !c.m_Destroyed && TypeNamed(c.GetType(), type));
+			if (found == null && placeholder) {
+				Type t = ComponentTypeNamed(type);
+				if (t != null) found = GetComponent(t);
+			}
+			return found;
+		}
+		static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
+		internal static Type ComponentTypeNamed(string name)
+		{
+			if (componentTypes.TryGetValue(name, out Type found)) return found;
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+				if (a.IsDynamic) continue;
+				Type t = a.GetType(name, false) ?? a.GetType("UnityEngine." + name, false);
+				if (t != null && typeof(Component).IsAssignableFrom(t)) { found = t; break; }
+			}
+			return componentTypes[name] = found;
 		}
 		internal static bool TypeNamed(Type t, string name)
 		{
@@ -218,6 +242,7 @@ namespace UnityEngine
 			List<Component> made = new List<Component>();
 			GameObject clone = CopyTree(source, null, map, made);
 			clone.name = source.name + "(Clone)";
+			clone.placeholder = source.placeholder;
 			clone.transform.position = position ?? source.transform.position;
 			clone.transform.rotation = rotation ?? source.transform.rotation;
 			foreach (Component c in made) RemapReferences(c, map);

@@ -273,6 +273,17 @@ namespace UnityEngine
 			pendingAdditive = additive;
 		}
 
+		// A scene's file is not here; like a new Unity scene it gets a main camera, which looks
+		// down on the game's x/z plane.
+		static void CreateMainCamera()
+		{
+			GameObject cam = new GameObject("Main Camera");
+			cam.tag = "MainCamera";
+			cam.transform.position = new Vector3(0f, 10f, 0f);
+			cam.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+			cam.AddComponent<Camera>();
+		}
+
 		static void LoadPendingScene()
 		{
 			if (pendingScene == null) return;
@@ -290,6 +301,7 @@ namespace UnityEngine
 				Time.LevelLoaded();
 			}
 			Debug.Log("Loaded scene " + name);
+			if (!pendingAdditive && Camera.main == null) CreateMainCamera();
 			new GameObject(name).AddComponent(root);
 			foreach (Behaviour b in Live()) if (b.isActiveAndEnabled) CallMessage(b, "OnLevelWasLoaded", 0);
 		}
