@@ -1,0 +1,134 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game's server exchanges through NetworkUtility and the Www* classes, against the server
+/// stand-in on a free loopback port.
+/// </summary>
+public class ServerTests : IDisposable
+{
+	readonly GameServer server;
+
+	public ServerTests()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid().ToString("N")));
+		server = new GameServer(GameServer.FreePort());
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		PlayerLoop.Reset();
+		PlayerData.GetInstance().SetUser(1, string.Empty);
+		PlayerData.GetInstance().SetUser(2, string.Empty);
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+	}
+
+	/// <summary>Sends a request as the screens do and steps frames until it ends; true on success.</summary>
+	static bool Exchange(NetworkUtility.eStub stub, params string[] param)
+	{
+		NetworkUtility.instance.WwwRequest(stub, param);
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!NetworkUtility.instance.IsEnd() && clock.Elapsed < TimeSpan.FromSeconds(10)) {
+			PlayerLoop.Step();
+			Thread.Sleep(1);
+		}
+		Assert.True(NetworkUtility.instance.IsEnd());
+		return NetworkUtility.instance.IsSuccess();
+	}
+
+	/// <summary>INIT as Title sends it, then the id stored as Title's SAVE phase does.</summary>
+	static string SignIn()
+	{
+		NetworkUtility.instance.Init();
+		Assert.True(Exchange(NetworkUtility.eStub.INIT, new string[0]));
+		string id = WwwInitData.instance.GetUserId();
+		PlayerData.GetInstance().SetUser(1, id);
+		return id;
+	}
+
+	[Fact]
+	public void InitWithoutIdGetsOneThatTheServerKeeps()
+	{
+		string id = SignIn();
+
+		Assert.False(string.IsNullOrEmpty(id));
+		DateTime.Parse(WwwInitData.instance.Get_ServerTime());
+		Assert.True(Exchange(NetworkUtility.eStub.INIT, new string[0]));
+		Assert.Equal(id, WwwInitData.instance.GetUserId());
+	}
+
+	[Fact]
+	public void AddedPrizeComesWithInitUntilCommitted()
+	{
+		SignIn();
+		Assert.True(Exchange(NetworkUtility.eStub.PRIZE_ADD));
+		Assert.True(Exchange(NetworkUtility.eStub.PRESENT_ADD));
+
+		Assert.True(Exchange(NetworkUtility.eStub.INIT, new string[0]));
+		Assert.Equal(1, WwwPrizeData.instance.GetPrizeCount());
+		Assert.Equal(1, WwwPrizeData.instance.GetPresentCount());
+
+		Assert.True(Exchange(NetworkUtility.eStub.PRIZE_RETURN, new string[0]));
+		Assert.True(Exchange(NetworkUtility.eStub.PRESENT_RETURN, new string[0]));
+		Assert.True(Exchange(NetworkUtility.eStub.INIT, new string[0]));
+		Assert.Equal(0, WwwPrizeData.instance.GetPrizeCount());
+		Assert.Equal(0, WwwPrizeData.instance.GetPresentCount());
+	}
+
+	[Fact]
+	public void ResultScoreSentIsReadBackInTodaysRanking()
+	{
+		SignIn();
+		Score.AddScore(1234);
+		int score = GameManager.GetTotalScore();
+		int level = PlayerData.GetInstance().Get(PlayerData.PlayerDataKind.Played_Level);
+		Assert.True(Exchange(NetworkUtility.eStub.RESULT_SCORE));
+
+		Assert.True(Exchange(NetworkUtility.eStub.RANKING_TODAY, level.ToString()));
+
+		Assert.Equal(1, WwwRankingData.instance.GetMyRank(WwwRankingData.eRanking.SCORE));
+		Assert.Equal(score, WwwRankingData.instance.GetRankingScore(WwwRankingData.eRanking.SCORE, 1));
+		Assert.Equal(score, WwwRankingData.instance.GetRankingScore(WwwRankingData.eRanking.SCORE, 0));
+		Assert.False(WwwRankingData.instance.CheckExistRank(WwwRankingData.eRanking.SCORE, 2));
+		Assert.True(Exchange(NetworkUtility.eStub.RANKING_YESTERDAY, level.ToString()));
+		Assert.Equal(-1, WwwRankingData.instance.GetMyRank(WwwRankingData.eRanking.SCORE));
+	}
+
+	[Fact]
+	public void RegisteredNameComesBackWithTheRanking()
+	{
+		SignIn();
+		// As the ranking screen's name entry does.
+		PlayerData.GetInstance().SetUserName("ACE");
+		Assert.True(Exchange(NetworkUtility.eStub.NAME, null));
+
+		Assert.True(Exchange(NetworkUtility.eStub.RANKING_TODAY, "0"));
+		Assert.Equal("ACE", WwwRankingData.instance.GetMyRank_RegistName());
+	}
+
+	[Fact]
+	public void RequestTheServerCannotServeFails()
+	{
+		// No user id yet: the server answers a nonzero return_code to a name registration.
+		PlayerData.GetInstance().SetUserName("ACE");
+
+		Assert.False(Exchange(NetworkUtility.eStub.NAME, null));
+		Assert.Null(NetworkUtility.instance.GetError());
+	}
+
+	[Fact]
+	public void InitFailsWhenTheServerIsDown()
+	{
+		server.Stop();
+		NetworkUtility.instance.Init();
+
+		Assert.False(Exchange(NetworkUtility.eStub.INIT, new string[0]));
+		Assert.NotNull(NetworkUtility.instance.GetError());
+	}
+}
