@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start as the host makes it: its scene table, the logo scene and the save it loads.
+/// </summary>
+public class StartTests
+{
+	public StartTests()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "starttests-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		Program.RegisterScenes();
+		PlayerLoop.Reset();
+	}
+
+	static void StartLogo()
+	{
+		Application.LoadLevel("logo");
+		PlayerLoop.Step();
+		Assert.Equal("logo", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void LogoGoesToTheAssetLoaderAfterThreeSecondsAndTheFade()
+	{
+		StartLogo();
+		PlayerLoop.Run(2.5f);
+		Assert.Equal("logo", Application.loadedLevelName);
+		Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "load_assetbundle", 3f));
+		Assert.True(Time.time > 3f);
+	}
+
+	[Fact]
+	public void ATapOnTheLogoGoesSooner()
+	{
+		StartLogo();
+		PlayerLoop.Run(1f);
+		Input.SetTouches(new Touch(0, new Vector2(320f, 480f), TouchPhase.Began));
+		PlayerLoop.Step();
+		Input.SetTouches(new Touch(0, new Vector2(320f, 480f), TouchPhase.Ended));
+		Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "load_assetbundle", 1.5f));
+		Assert.True(Time.time < 3f);
+	}
+
+	[Fact]
+	public void ASaveOfOneRunIsLoadedByTheLogoOfTheNext()
+	{
+		StartLogo();
+		PlayerData.GetInstance().Set(PlayerData.PARAM.ENERGY, 2);
+		PlayerData.GetInstance().SetUser(1, "user-7");
+		GameManager.Save();
+
+		PlayerData.GetInstance().Init();
+		PlayerLoop.Reset();
+		StartLogo();
+		Assert.Equal(2, PlayerData.GetInstance().Get(PlayerData.PARAM.ENERGY));
+		Assert.Equal("user-7", PlayerData.GetInstance().GetUser(1));
+	}
+}
