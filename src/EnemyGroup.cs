@@ -184,13 +184,20 @@ public class EnemyGroup
 
 	/// <summary>
 	/// Instantiates the wave's model and records it under the current allNum, which the caller
-	/// lowers after the spawn.
+	/// lowers after the spawn. An old boss model (EnemyBoss on its root) is also registered as the
+	/// old boss and the current boss, which OldBossScene waits for.
 	/// </summary>
 	protected Enemy CreateEnemyObject()
 	{
 		GameObject obj = (GameObject)Instantiate(enemyPrefab[enemyType]);
 		refEnemyObject[allNum] = obj;
-		return (Enemy)obj.GetComponent("Enemy");
+		Enemy script = (Enemy)obj.GetComponent("Enemy");
+		// 旧ボスはOldBossSceneへ渡す(パーツではなく本体)
+		if(script is EnemyBoss){
+			GameManager.Set_OldBossObject(obj);
+			GameManager.SetBossObject(obj);
+		}
+		return script;
 	}
 
 	/// <summary>

@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The Play scene's boss as EnemyGenerator and Customizer join it: the generator builds the boss
+/// once vanguard time is over and ends the stage when the boss is gone; the surprise (old) boss
+/// spawned by a boss wave is handed on to OldBossScene through GameManager.
+/// </summary>
+public class PlayTests
+{
+	public PlayTests()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "playtests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		PlayerLoop.Reset();
+		PlayerData.GetInstance().Init();
+
+		GameObject cameraObject = new GameObject("Main Camera");
+		cameraObject.tag = "MainCamera";
+		cameraObject.AddComponent<Camera>();
+		cameraObject.transform.position = new Vector3(0f, 30f, 0f);
+		cameraObject.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+		Hit.InitHit();
+		MyMath.InitMath();
+	}
+
+	static int s_prefabCount;
+
+	// A prefab asset (not in the scene) named name, as the scene's tables and Resources hold them.
+	static GameObject Prefab(string name)
+	{
+		return (GameObject)Resources.Load("Prefab/PlayTests" + s_prefabCount++ + "/" + name, typeof(GameObject));
+	}
+
+	// The boss builder of the scene, with the core model its Start loads from boss_model/Parts.
+	static void SceneCustomizer()
+	{
+		GameObject core = Prefab("center_core_C");
+		foreach (string part in new[] { "area", "red" }) {
+			GameObject child = new GameObject(part);
+			child.AddComponent<MeshFilter>();
+			child.AddComponent<MeshRenderer>();
+			child.transform.parent = core.transform;
+		}
+		new GameObject("Area").AddComponent<MeshFilter>();
+
+		Customizer customizer = new GameObject("BossCustmizer").AddComponent<Customizer>();
+		customizer.color_material = new Material((Shader)null);
+		PlayerLoop.Step();	// Customizer.Start
+		typeof(Customizer).GetField("core", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(customizer, core);
+	}
+
+	static EnemyGenerator SceneGenerator(GameObject[] models)
+	{
+		GameObject generatorObject = new GameObject("EnemyGenerator");
+		generatorObject.SetActive(false);
+		EnemyGenerator generator = generatorObject.AddComponent<EnemyGenerator>();
+		generator.enemyPrefab = models;
+		generator.bossAppearPrefab = Prefab("BossAppear");
+		generator.effectPrefab = Prefab("BossDeathEffect");
+		generatorObject.SetActive(true);
+		return generator;
+	}
+
+	[Fact]
+	public void Stage_ends_only_after_the_built_boss_is_destroyed()
+	{
+		SceneCustomizer();
+		GameManager.vanguard_enemy_time = 0f;	// vanguard over: the boss comes next (Play's start sets it again)
+		EnemyGenerator generator = SceneGenerator(new GameObject[25]);
+
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("center_core_C") != null, 3f));
+		GameObject core = GameObject.Find("center_core_C");
+		Assert.Same(core, GameManager.GetBossObject());
+
+		// While the boss lives the generator waits and the stage goes on.
+		core.transform.position = new Vector3(1f, 0f, 12f);
+		PlayerLoop.Run(2f);
+		Assert.True(generator != null);
+		Assert.Null(GameObject.Find("BossDeathEffect(Clone)"));
+
+		// The boss is shot down: the defeat effect starts where it was, and the generator ends.
+		UnityEngine.Object.Destroy(core);
+		Assert.True(PlayerLoop.RunUntil(() => generator == null, 1f));
+		Assert.NotNull(GameObject.Find("BossDeathEffect(Clone)"));
+		Assert.Equal(new Vector3(1f, 0f, 12f), GameManager.GetBossPosition());
+	}
+
+	[Fact]
+	public void Old_boss_of_a_boss_wave_is_handed_to_the_old_boss_scene_until_it_is_gone()
+	{
+		new GameObject("BossCustmizer").AddComponent<Customizer>().enabled = false;
+		GameObject[] models = new GameObject[25];
+		GameObject oldBoss = Prefab("OldBoss");
+		oldBoss.AddComponent<CharacterController>();
+		GameObject core = new GameObject("core");	// the boss model's core, whose colour the boss changes
+		core.AddComponent<MeshRenderer>();
+		core.transform.parent = oldBoss.transform;
+		oldBoss.AddComponent<EnemyBoss>();
+		GameObject wing = new GameObject("left_wing1");	// a part of the boss, with its own life
+		wing.AddComponent<CharacterController>();
+		wing.AddComponent<EnemyBoss>();
+		wing.transform.parent = oldBoss.transform;
+		models[(int)EnemyGenerator.ENEMY_TYPE.OLD_BOSS_1 + 2] = oldBoss;
+		EnemyGenerator generator = SceneGenerator(models);
+		generator.enabled = false;	// the test plays the generator's part for the old boss wave
+		EnemyGroup[] groups = (EnemyGroup[])typeof(EnemyGenerator).GetField("enemies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+
+		// Old boss type 2, as CreateEnemyGroup gives it: model OLD_BOSS_3, pattern BOSS_PATTERN_03.
+		EnemyGroup wave = groups[(int)EnemyGenerator.ENEMY_PATTERN.BOSS_PATTERN_03];
+		wave.Ready((int)EnemyGenerator.ENEMY_TYPE.OLD_BOSS_1 + 2);
+		Assert.True(PlayerLoop.RunUntil(() => !wave.Update() && GameManager.Get_OldBossObject() != null, 2f));
+
+		GameObject boss = GameObject.Find("OldBoss(Clone)");
+		Assert.Same(boss, GameManager.Get_OldBossObject());
+		Assert.Same(boss, GameManager.GetBossObject());
+		Assert.False(wave.IsDisappearEnemy());
+
+		// Shot down or flown away: the scene sees it gone and the wave is over.
+		UnityEngine.Object.Destroy(boss);
+		PlayerLoop.Step();
+		Assert.True(GameManager.Get_OldBossObject() == null);
+		Assert.True(wave.IsDisappearEnemy());
+	}
+}
