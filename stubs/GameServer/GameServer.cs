@@ -47,6 +47,12 @@ public class GameServer
 	Thread thread;
 	bool stopped;
 
+	/// <summary>The paths asked so far, in order (e.g. "ggeservlet/start"), for a test to read.</summary>
+	public readonly List<string> Requests = new List<string>();
+
+	/// <summary>Added to the clock the server reports as server_time, to stand for time passing.</summary>
+	public TimeSpan ClockOffset;
+
 	/// <summary>Words that make ngword.php answer valid = 0 for a name holding one.</summary>
 	public List<string> NgWords = new List<string>();
 
@@ -108,6 +114,7 @@ public class GameServer
 		string path = ctx.Request.Url.AbsolutePath.TrimStart('/');
 		string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
 		Console.WriteLine("GameServer: " + ctx.Request.HttpMethod + " /" + path + " " + body);
+		lock (Requests) Requests.Add(path);
 		byte[] reply;
 		if (path.StartsWith("asset/")) {
 			reply = Asset(path);
@@ -330,9 +337,9 @@ public class GameServer
 		return list.Count == 0 ? null : list.ToList();
 	}
 
-	static string Now()
+	string Now()
 	{
-		return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+		return (DateTime.Now + ClockOffset).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 	}
 
 	static JsonElement? Field(JsonElement e, string key)

@@ -231,7 +231,7 @@ namespace UnityEngine
 		static Type GuessType(string path)
 		{
 			string p = path.ToLowerInvariant();
-			if (p.Contains("materials/") || p.Contains("/boss_st")) return typeof(Material);
+			if (p.Contains("materials/") || p.Contains("/boss_st") || p.Contains("/skyboxes/")) return typeof(Material);
 			if (p.Contains("tex") || p.Contains("/back/") || p.Contains("/vpad/") || p.Contains("profilepic") || p.StartsWith("true/effect/")) return typeof(Texture2D);
 			return typeof(GameObject);
 		}

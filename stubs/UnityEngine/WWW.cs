@@ -93,7 +93,13 @@ namespace UnityEngine
 	{
 		internal byte[] bytes;
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-		public Object LoadAsset(string name, Type type) { return Resources.Placeholder(name, type == typeof(Object) ? typeof(Texture2D) : type); }
+		// An untyped load is cast by its caller: the game keeps its sounds in the bundle "sound"
+		// and pictures in the others.
+		public Object LoadAsset(string name, Type type)
+		{
+			if (type == typeof(Object)) type = this.name.EndsWith("sound") ? typeof(AudioClip) : typeof(Texture2D);
+			return Resources.Placeholder(name, type);
+		}
 		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -50,6 +51,101 @@ public class ServerTests : IDisposable
 		string id = WwwInitData.instance.GetUserId();
 		PlayerData.GetInstance().SetUser(1, id);
 		return id;
+	}
+
+	/// <summary>An app start as Title makes it: a new TimeCtrl, INIT, then the refill from the server time.</summary>
+	static void Launch()
+	{
+		UnityEngine.Object.DestroyImmediate(MonoSingleton<TimeCtrl>.instance.gameObject);
+		Assert.True(Exchange(NetworkUtility.eStub.INIT, new string[0]));
+		MonoSingleton<TimeCtrl>.instance.setTime();
+	}
+
+	/// <summary>The bundle download as LoadAssetBundle starts it; false when it ends failed.</summary>
+	bool LoadBundles(string assetUrl)
+	{
+		Environment.SetEnvironmentVariable("ASSET_SERVER_URL", assetUrl);
+		AssetBundleManager.Clear();
+		MySound.Init();	// as the loader scene's start does
+		Stg2AbMan loader = MonoSingleton<Stg2AbMan>.instance;
+		loader.Init();
+		loader.StartCoroutine(loader.Load());
+		Assert.True(PlayerLoop.RunUntil(() => !loader.IsLoadWait(), 10f));
+		return !loader.IsLoadFailed();
+	}
+
+	[Fact]
+	public void BundlesDownloadFromTheServer()
+	{
+		Assert.True(LoadBundles(server.Url + "asset/"));
+
+		Assert.NotNull(AssetBundleManager.Get("sound"));
+		Assert.NotNull(AssetBundleManager.Get("picture"));
+		Assert.NotNull(AssetBundleManager.Get("bosscap"));
+		Assert.Equal(1f, MonoSingleton<Stg2AbMan>.instance.GetProgress());
+	}
+
+	[Fact]
+	public void BundleDownloadFailsWhenTheServerIsDown()
+	{
+		server.Stop();
+
+		Assert.False(LoadBundles(server.Url + "asset/"));
+		Assert.Null(AssetBundleManager.Get("sound"));
+	}
+
+	[Fact]
+	public void GiftsSentWithInitBecomeEnergyInTitlesOrder()
+	{
+		SignIn();
+		Assert.True(Exchange(NetworkUtility.eStub.PRIZE_ADD));
+		Assert.True(Exchange(NetworkUtility.eStub.PRESENT_ADD));
+		PlayerData.GetInstance().Set(46, 1);
+		// The NGUI root and panel the title scene holds, for the energy dialog.
+		new GameObject("Interface");
+		new GameObject("Panel");
+
+		// Title's phases: INIT, the server time, the commits, then the gift.
+		Assert.True(Exchange(NetworkUtility.eStub.INIT, new string[0]));
+		MonoSingleton<TimeCtrl>.instance.setTime();
+		Assert.True(Exchange(NetworkUtility.eStub.PRIZE_RETURN, new string[0]));
+		Assert.True(Exchange(NetworkUtility.eStub.PRESENT_RETURN, new string[0]));
+		Gift gift = new Gift();
+		for (int i = 0; i < 20 && !gift.IsEnd(); i++) {
+			gift.Update();
+			PlayerLoop.Step();
+		}
+
+		Assert.Equal(3, PlayerData.GetInstance().Get(46));
+	}
+
+	[Fact]
+	public void ReadyPlaySendsStartThenLoadsPlay()
+	{
+		PlayerLoop.RegisterScene("ReadyPlay", typeof(ReadyPlay));
+		PlayerLoop.RegisterScene("Play", typeof(Play));
+
+		Application.LoadLevel("ReadyPlay");
+
+		Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "Play", 10f));
+		Assert.Equal(new List<string> { "ggeservlet/start" }, server.Requests);
+	}
+
+	[Fact]
+	public void EnergyRefillsOnePerTenMinutesOfServerTimeUpToFive()
+	{
+		SignIn();
+		PlayerData.GetInstance().Set(46, 1);
+		Launch();
+
+		server.ClockOffset = TimeSpan.FromMinutes(25);
+		Launch();
+		Assert.Equal(3, PlayerData.GetInstance().Get(46));
+
+		PlayerData.GetInstance().Set(46, 4);
+		server.ClockOffset = TimeSpan.FromMinutes(50);
+		Launch();
+		Assert.Equal(5, PlayerData.GetInstance().Get(46));
 	}
 
 	[Fact]
