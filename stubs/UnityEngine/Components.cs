@@ -35,7 +35,6 @@ namespace UnityEngine
 		public void Apply() { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public byte[] EncodeToPNG() { return new byte[0]; }
-		public bool LoadImage(byte[] data) { return data != null; }
 	}
 
 	public class Material : Object
@@ -46,12 +45,8 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; } = new Vector2(1f, 1f);
 		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; else properties[propertyName] = c; }
-		public Color GetColor(string propertyName) { return propertyName == "_Color" ? color : properties.TryGetValue(propertyName, out object v) ? (Color)v : Color.white; }
 		public void SetTexture(string propertyName, Texture t) { if (propertyName == "_MainTex") mainTexture = t; else properties[propertyName] = t; }
-		public Texture GetTexture(string propertyName) { return propertyName == "_MainTex" ? mainTexture : properties.TryGetValue(propertyName, out object v) ? (Texture)v : null; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { properties[propertyName + "_ST.offset"] = offset; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { properties[propertyName + "_ST.scale"] = scale; }
 		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
@@ -75,8 +70,6 @@ namespace UnityEngine
 			vertices = v.ToArray();
 			triangles = tri.ToArray();
 		}
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 	}
 
 	public struct CombineInstance
@@ -89,7 +82,6 @@ namespace UnityEngine
 	{
 		Mesh m_Mesh;
 		public Mesh mesh { get { return m_Mesh ?? (m_Mesh = new Mesh()); } set { m_Mesh = value; } }
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Renderer : Component
@@ -99,9 +91,7 @@ namespace UnityEngine
 		public Material material { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public bool isVisible { get { return enabled; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -115,7 +105,6 @@ namespace UnityEngine
 	{
 		Vector3[] points = new Vector3[2];
 		public void SetVertexCount(int count) { Array.Resize(ref points, count); }
-		public int positionCount { get { return points.Length; } set { SetVertexCount(value); } }
 		public void SetPosition(int index, Vector3 position) { points[index] = position; }
 		public Vector3 GetPosition(int index) { return points[index]; }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
@@ -132,13 +121,11 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public Color color { get; set; } = Color.white;
-		public float intensity { get; set; } = 1f;
 	}
 
 	public static class RenderSettings
 	{
 		public static Material skybox { get; set; }
-		public static Color ambientLight { get; set; }
 	}
 
 	public class GUISkin : Object { }
@@ -158,9 +145,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
@@ -201,11 +185,9 @@ namespace UnityEngine
 		public bool Play(string animation) { return clips.ContainsKey(animation); }
 		public bool Play(string animation, PlayMode mode) { return Play(animation); }
 		public AnimationState PlayQueued(string animation, QueueMode queue) { return this[animation]; }
-		public void CrossFade(string animation) { }
 		public void Stop() { }
 		public void Stop(string name) { }
 		public AnimationClip GetClip(string name) { return clips.TryGetValue(name, out AnimationClip c) ? c : null; }
-		public void AddClip(AnimationClip c, string name) { clips[name] = c; }
 		public AnimationState this[string name]
 		{
 			get {
@@ -221,8 +203,6 @@ namespace UnityEngine
 		public float emissionRate { get; set; }
 		public Color startColor { get; set; } = Color.white;
 		public float startSize { get; set; } = 1f;
-		public float startSpeed { get; set; }
-		public float startLifetime { get; set; }
 		public bool loop { get; set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -235,10 +215,6 @@ namespace UnityEngine
 	{
 		public bool emit { get; set; }
 		public Vector3 worldVelocity { get; set; }
-		public Vector3 localVelocity { get; set; }
-		public float minSize { get; set; }
-		public float maxSize { get; set; }
-		public void ClearParticles() { }
 		public void Emit() { }
 	}
 
@@ -248,7 +224,6 @@ namespace UnityEngine
 		public Vector3 force { get; set; }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
@@ -256,11 +231,7 @@ namespace UnityEngine
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
-		public CameraClearFlags clearFlags { get; set; }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public static Camera main
@@ -273,7 +244,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera[] allCameras { get { return FindObjectsOfType(typeof(Camera)).Cast<Camera>().ToArray(); } }
 
 		// Half extents of the view at a distance along the camera's forward axis.
 		Vector2 HalfExtents(float distance)
@@ -307,7 +277,6 @@ namespace UnityEngine
 			Vector3 v = WorldToViewportPoint(p);
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 		public Ray ScreenPointToRay(Vector3 s)
 		{
 			if (orthographic) return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), transform.forward);
@@ -327,7 +296,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public float mass { get; set; } = 1f;

@@ -19,7 +19,6 @@ namespace UnityEngine
 	{
 		internal static string loadedLevelNameValue = "";
 		public static string loadedLevelName { get { return loadedLevelNameValue; } }
-		public static int loadedLevel { get { return 0; } }
 		public static void LoadLevel(string name) { PlayerLoop.RequestScene(name, false); }
 		public static void LoadLevelAdditive(string name) { PlayerLoop.RequestScene(name, true); }
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
@@ -88,7 +87,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return !buttons.Contains(button) && prevButtons.Contains(button); }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !prevKeys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && prevKeys.Contains(key); }
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
@@ -117,8 +115,6 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 640;
 		public static int height { get; private set; } = 960;
-		public static float dpi { get { return 326f; } }
-		public static bool sleepTimeout { get; set; }
 		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 
@@ -138,7 +134,6 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(message?.ToString()); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogException(Exception e)
 		{
@@ -149,9 +144,6 @@ namespace UnityEngine
 		}
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
-		public static bool isDebugBuild { get { return false; } }
 	}
 
 	/// <summary>Key/value store kept in a file under Application.persistentDataPath.</summary>
@@ -201,8 +193,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
 			File.WriteAllLines(FilePath, Values.Select(kv => Escape(kv.Key) + "\t" + Escape(kv.Value)));
@@ -269,8 +259,6 @@ namespace UnityEngine
 	{
 		static readonly string id = Guid.NewGuid().ToString("N");
 		public static string deviceUniqueIdentifier { get { return id; } }
-		public static string deviceModel { get { return "stand-in"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public static class Handheld
@@ -316,14 +304,12 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, (int version, byte[] bytes)> bundles = new Dictionary<string, (int, byte[])>();
 		public static bool ready { get { return true; } }
 		public static bool IsVersionCached(string url, int version) { return bundles.TryGetValue(url, out var e) && e.version == version; }
-		public static bool CleanCache() { bundles.Clear(); return true; }
 	}
 
 	public struct LayerMask
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "Enemy", "AttackPlayer", "Item", "Planet", "GUI", "SCROLL_GUI" };
 		public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
 	}
 }
 
@@ -337,7 +323,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static Scene GetActiveScene() { return new Scene(); }
-		public static void LoadScene(string name) { Application.LoadLevel(name); }
 	}
 }
 

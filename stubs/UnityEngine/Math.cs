@@ -47,12 +47,6 @@ namespace UnityEngine
 
 		/// <summary>Interpolates between a and b, t clamped to [0, 1].</summary>
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-
-		/// <summary>True when the two floats differ by less than a tiny, magnitude-relative amount.</summary>
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
 	}
 
 	/// <summary>Two-component vector.</summary>
@@ -468,14 +462,6 @@ namespace UnityEngine
 				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
 				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
 				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
-		}
-
-		/// <summary>Transforms a point with the full matrix, dividing by w.</summary>
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			Vector4 r = this * new Vector4(v.x, v.y, v.z, 1f);
-			float w = 1f / r.w;
-			return new Vector3(r.x * w, r.y * w, r.z * w);
 		}
 
 		/// <summary>Transforms a point with an affine matrix (no projection).</summary>

@@ -215,7 +215,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return PlayerLoop.Objects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
@@ -343,7 +342,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -363,7 +361,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

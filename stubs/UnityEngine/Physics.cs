@@ -54,7 +54,6 @@ namespace UnityEngine
 	{
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
-		public bool isGrounded { get { return false; } }
 		public CollisionFlags Move(Vector3 motion)
 		{
 			transform.position += motion;

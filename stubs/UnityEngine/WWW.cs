@@ -127,7 +127,5 @@ namespace UnityEngine
 		public static void EndVertical() { }
 		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
 		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 	}
 }
