@@ -17,8 +17,6 @@ public class UIWidget : MonoBehaviour
 	public float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
-	public virtual void MakePixelPerfect() { }
-	public void MarkAsChanged() { }
 }
 
 public class UISprite : UIWidget
@@ -37,7 +35,6 @@ public class UIAtlas : MonoBehaviour
 	{
 		public string name;
 		public Rect outer = new Rect(0f, 0f, 64f, 64f);
-		public Rect inner = new Rect(0f, 0f, 64f, 64f);
 	}
 
 	public Material material;
