@@ -44,8 +44,8 @@ public class ngui_title : MonoBehaviour
 	public static void ChangeCollision( bool flg )
 	{
 		Ngui_Lib.ChangeWidgetCollider( title_spr, flg );
-		for ( int i=0; i<6; i++ ) {
-		Ngui_Lib.ChangeWidgetCollider( button[0], flg );	
+		for ( int i=0; i<button.Length; i++ ) {
+		Ngui_Lib.ChangeWidgetCollider( button[i], flg );	
 		}
 	}
 
