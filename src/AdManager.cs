@@ -13,10 +13,12 @@ public class AdManager : MonoBehaviour {
 
 	IAdManagerEvent m_AdEvent;
 
+	bool m_HideForever;
+
 	/// <summary>
-	/// 広告を二度と表示しない
+	/// 広告を二度と表示しない: bought off in this run (HideForever) or an earlier one (PlayerData.AD_DELETE)
 	/// </summary>
-	public bool isHideForever { get; private set; }
+	public bool isHideForever { get { return m_HideForever || PlayerData.GetInstance().Get( PlayerData.AD_DELETE ) != 0; } }
 
 	public static AdManager Instance {
 		get {
@@ -67,7 +69,7 @@ public class AdManager : MonoBehaviour {
 	/// 広告を永久に隠す (after the ad-off purchase)
 	/// </summary>
 	public void HideForever() {
-		isHideForever = true;
+		m_HideForever = true;
 		IAdManagerEvent ad = GetInitAdEvent();
 		ad.HideHeaderAd();
 		ad.HideFooterAd();

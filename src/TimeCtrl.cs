@@ -97,6 +97,7 @@ public class TimeCtrl : MonoSingleton<TimeCtrl> {
             string ServerTime = MonoSingleton<WwwInitData>.instance.Get_ServerTime();
             DateTime dt = DateTime.Parse(ServerTime);
             w_nowTime = ConvertTime(dt);
+            this.ServerTime = dt;
         }
 
 		//記録場所

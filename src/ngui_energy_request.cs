@@ -214,8 +214,6 @@ public class ngui_energy_request : MonoBehaviour {
 
         // 三攻撃ボタン(エネルギー受取とリワード)
 
-        button_spr[4].gameObject.SetActive(false);
-        button_spr[5].gameObject.SetActive(false);
         message_string[2].SetActive(false);
 
         //システムメッセージ
