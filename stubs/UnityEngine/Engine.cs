@@ -21,7 +21,8 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return loadedLevelNameValue; } }
 		public static void LoadLevel(string name) { PlayerLoop.RequestScene(name, false); }
 		public static void LoadLevelAdditive(string name) { PlayerLoop.RequestScene(name, true); }
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+		// The game's build target.
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
