@@ -166,6 +166,27 @@ public class EnemyGroup
 	/// <summary>
 	/// Spawns the model on a route it loops. mode is the attack judge (Enemy.ATTACK_JUDGE).
 	/// </summary>
+	/// <summary>
+	/// Sizes a wave of one enemy per group, each appearing span seconds after the one before,
+	/// counted from now; the caller fills route[i].
+	/// </summary>
+	protected void ReadyOnePerGroup(int type, int count, float span)
+	{
+		allNum = count;
+		enemyGroupNum = count;
+		enemyType = type;
+		enemyScript = new Enemy[count];
+		enemyNum = new int[count];
+		appearTime = new float[count];
+		route = new Vector3[count][];
+		startTime = Time.time;
+		for(int i = 0; i < count; i++)
+		{
+			enemyNum[i] = 1;
+			appearTime[i] = span * i;
+		}
+	}
+
 	protected Enemy CreateEnemyLinearLoop(int movePattern, Vector3[] route, int mode)
 	{
 		Enemy script = CreateEnemyObject();

@@ -18,16 +18,7 @@ public class EnemyGroup11 : EnemyGroup
 
 	public override void Ready(int type, int num)
 	{
-		allNum = num + Random.Range(0, 3);
-		enemyGroupNum = allNum;
-		enemyType = type;
-
-		enemyScript = new Enemy[enemyGroupNum];
-		enemyNum = new int[enemyGroupNum];
-		appearTime = new float[enemyGroupNum];
-		route = new Vector3[enemyGroupNum][];
-
-		startTime = Time.time;
+		ReadyOnePerGroup(type, num + Random.Range(0, 3), APPEAR_SPAN);
 
 		float left = MyMath.GetScreenLeftOfWorld();
 		float right = MyMath.GetScreenRightOfWorld();
@@ -37,9 +28,6 @@ public class EnemyGroup11 : EnemyGroup
 
 		for(int i = 0; i < enemyGroupNum; i++)
 		{
-			enemyNum[i] = 1;
-			appearTime[i] = APPEAR_SPAN * i;
-
 			// Columns go 0, 2, 4, 1, 3 across the screen so neighbours in time are apart.
 			float x = Mathf.Lerp(left * 0.8f, right * 0.8f, ((i * 2) % 5) / 4.0f);
 			Vector3 start = new Vector3(x, 0.0f, top + 1.0f);

@@ -11,16 +11,7 @@ public class EnemyGroup12 : EnemyGroup
 
 	public override void Ready(int type, int num)
 	{
-		allNum = num + Random.Range(0, 3);
-		enemyGroupNum = allNum;
-		enemyType = type;
-
-		enemyScript = new Enemy[enemyGroupNum];
-		enemyNum = new int[enemyGroupNum];
-		appearTime = new float[enemyGroupNum];
-		route = new Vector3[enemyGroupNum][];
-
-		startTime = Time.time;
+		ReadyOnePerGroup(type, num + Random.Range(0, 3), APPEAR_SPAN);
 
 		float left = MyMath.GetScreenLeftOfWorld();
 		float right = MyMath.GetScreenRightOfWorld();
@@ -31,9 +22,6 @@ public class EnemyGroup12 : EnemyGroup
 
 		for(int i = 0; i < enemyGroupNum; i++)
 		{
-			enemyNum[i] = 1;
-			appearTime[i] = APPEAR_SPAN * i;
-
 			// CircleMove reads the start, the top of the loop and its centre (the radius is the z gap
 			// between the two). The loop ends at its top heading right; from there the enemy
 			// passes the point beside it and heads for the last one, below the screen.

@@ -14,16 +14,7 @@ public class EnemyGroup14 : EnemyGroup
 
 	public override void Ready(int type, int num)
 	{
-		allNum = num + Random.Range(0, 3);
-		enemyGroupNum = allNum;
-		enemyType = type;
-
-		enemyScript = new Enemy[enemyGroupNum];
-		enemyNum = new int[enemyGroupNum];
-		appearTime = new float[enemyGroupNum];
-		route = new Vector3[enemyGroupNum][];
-
-		startTime = Time.time;
+		ReadyOnePerGroup(type, num + Random.Range(0, 3), APPEAR_SPAN);
 
 		float left = MyMath.GetScreenLeftOfWorld();
 		float right = MyMath.GetScreenRightOfWorld();
@@ -33,9 +24,6 @@ public class EnemyGroup14 : EnemyGroup
 
 		for(int i = 0; i < enemyGroupNum; i++)
 		{
-			enemyNum[i] = 1;
-			appearTime[i] = APPEAR_SPAN * i;
-
 			// ReflectionMove follows the route without snapping to it, then bounces along the
 			// heading it has when it passes the last point.
 			float x = Random.Range(left * 0.8f, right * 0.8f);
