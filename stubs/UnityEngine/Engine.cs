@@ -227,14 +227,11 @@ namespace UnityEngine
 			return typeof(GameObject);
 		}
 
+		// A script of the game or a plug-in, not one of the engine's own components.
 		static Type ScriptNamed(string name)
 		{
-			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
-				if (a.IsDynamic || a.GetName().Name == "UnityEngine") continue;
-				Type t = a.GetType(name, false);
-				if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract) return t;
-			}
-			return null;
+			Type t = GameObject.ComponentTypeNamed(name);
+			return t != null && t.Assembly != typeof(Object).Assembly && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract ? t : null;
 		}
 
 		internal static Object Placeholder(string name, Type type)
