@@ -96,7 +96,7 @@ public class AttackBase : UnityEngine.MonoBehaviour
 		UnityEngine.GameObject target = collider.gameObject;
 		if (target.tag == "Player") {
 			// Damage is sent as a negative amount to the player.
-			target.SendMessage ("AddDamage", -attackPoint);
+			target.SendMessage ("AddDamage", -(int)attackPoint);
 			UnityEngine.GameObject hitEffect = (UnityEngine.GameObject)UnityEngine.Object
 				.Instantiate (hitEffectPrefab);
 			hitEffect.transform.position = refTransform.position;
@@ -112,7 +112,7 @@ public class AttackBase : UnityEngine.MonoBehaviour
 		
 		UnityEngine.GameObject target = collider.gameObject;
 		if (target.tag == "Player") {
-			target.SendMessage ("AddDamage", -attackPoint);
+			target.SendMessage ("AddDamage", -(int)attackPoint);
 			UnityEngine.GameObject hitEffect = (UnityEngine.GameObject)UnityEngine.Object
 				.Instantiate (hitEffectPrefab);
 			hitEffect.transform.position = collider.transform.position;

@@ -153,7 +153,7 @@ public class EnemyAttackGuideShot : EnemyAttackBase
 		GameObject obj = other.gameObject;
 		if( obj.tag == "Player" ){
 			// attackPoint is negated because the player's AddDamage takes a signed change.
-			obj.SendMessage("AddDamage", -attackPoint);
+			obj.SendMessage("AddDamage", -(int)attackPoint);
 		}
 		
 		//エフェクト

@@ -31,11 +31,11 @@ public class TimeCtrl : MonoSingleton<TimeCtrl> {
 
 	private	long ConvertTime(DateTime w_time)
 	{
-		// Counts a year as 12 months of 365 days and every month as 365 days, so values are
-		// ordered but not real elapsed seconds across month or year boundaries.
+		// Counts a year as 12 * 365 days and every month as 31 days, so values are ordered, but
+		// a month shorter than 31 days adds the missing days to a time across its end.
 		int year = w_time.Year % 2000;
 		return year	* ONE_DAY_PROGRESS* ONE_DAY_PROGRESS *24*12*365
-			   + w_time.Month	* ONE_DAY_PROGRESS* ONE_DAY_PROGRESS *24*12
+			   + w_time.Month	* ONE_DAY_PROGRESS* ONE_DAY_PROGRESS *24*31
 			   + w_time.Day	* ONE_DAY_PROGRESS* ONE_DAY_PROGRESS *24
 			   + w_time.Hour * ONE_DAY_PROGRESS* ONE_DAY_PROGRESS
 			   + w_time.Minute * ONE_DAY_PROGRESS
@@ -53,9 +53,9 @@ public class TimeCtrl : MonoSingleton<TimeCtrl> {
 		time    += change_time.ToString() + " / ";
 		w_time  %= (365 * ONE_DAY_PROGRESS * ONE_DAY_PROGRESS * 12 * 24);
 
-		change_time = w_time / (ONE_DAY_PROGRESS * ONE_DAY_PROGRESS * 12 * 24);
+		change_time = w_time / (ONE_DAY_PROGRESS * ONE_DAY_PROGRESS * 31 * 24);
 		time    += change_time.ToString() + " / ";
-		w_time  %= (ONE_DAY_PROGRESS * ONE_DAY_PROGRESS * 12 * 24);
+		w_time  %= (ONE_DAY_PROGRESS * ONE_DAY_PROGRESS * 31 * 24);
 
 		change_time = w_time / (ONE_DAY_PROGRESS * ONE_DAY_PROGRESS * 24);
 		time    += change_time.ToString() + " / ";

@@ -469,6 +469,7 @@ public class ngui_equipment : MonoBehaviour {
 	
 	public static void init() {
 
+		pl_data = PlayerData.GetInstance();
 		drag_flg = false;
 		exit_flg = false;
 

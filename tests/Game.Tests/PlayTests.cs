@@ -126,4 +126,37 @@ public class PlayTests
 		Assert.True(GameManager.Get_OldBossObject() == null);
 		Assert.True(wave.IsDisappearEnemy());
 	}
+
+	[Fact]
+	public void Enemy_shot_that_meets_the_player_takes_one_life()
+	{
+		// What Play's GameManager.Init sets for the player's hits: the lives (as the title sets
+		// them), the player's controller (kept asleep: the ships and guns it would set up are not
+		// needed) and the fade a hit flashes. Init itself stops at the skybox, whose picture comes
+		// from the downloaded bundles.
+		GameManager.TitleInit();
+		GameObject player = new GameObject("Player");
+		player.SetActive(false);
+		GameManager.SetPlayerController(player.AddComponent<PlayerController>());
+		GameObject fade = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("FadePrefab"));
+		typeof(GameManager).GetField("fadeScript", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, fade.GetComponent<FadePrefab>());
+		// The main ship, tagged Player, takes the hits.
+		GameObject ship = new GameObject("0");
+		ship.tag = "Player";
+		ship.AddComponent<MeshRenderer>();
+		ship.AddComponent<BoxCollider>();
+		ship.AddComponent<PlayerLifeController>();
+		int life = GameManager.GetPlayerLife(0);
+
+		// An enemy's shot, fired at the ship.
+		GameObject shot = new GameObject("EnemyShot");
+		shot.transform.position = new Vector3(0f, 0f, 3f);
+		shot.AddComponent<SphereCollider>().isTrigger = true;
+		shot.AddComponent<Rigidbody>().velocity = new Vector3(0f, 0f, -10f);
+		shot.AddComponent<EnemyAttack>().hitEffectPrefab = Prefab("HitEffect");
+
+		PlayerLoop.Run(1f);
+		Assert.True(shot == null);
+		Assert.Equal(life - 1, GameManager.GetPlayerLife(0));
+	}
 }

@@ -23,6 +23,7 @@ public class ServerTests : IDisposable
 		PlayerLoop.Reset();
 		PlayerData.GetInstance().SetUser(1, string.Empty);
 		PlayerData.GetInstance().SetUser(2, string.Empty);
+		PlayerData.GetInstance().SetUser(4, string.Empty);	// no quit time kept from an earlier test
 	}
 
 	public void Dispose()
@@ -144,6 +145,20 @@ public class ServerTests : IDisposable
 
 		PlayerData.GetInstance().Set(46, 4);
 		server.ClockOffset = TimeSpan.FromMinutes(50);
+		Launch();
+		Assert.Equal(5, PlayerData.GetInstance().Get(46));
+	}
+
+	[Fact]
+	public void EnergyRefillsAfterAQuitAtTheEndOfAMonth()
+	{
+		SignIn();
+		server.ClockOffset = new DateTime(DateTime.Now.Year, 11, 30, 23, 50, 0) - DateTime.Now;
+		Launch();
+		PlayerData.GetInstance().Set(46, 1);	// the energy left at the quit
+		MonoSingleton<TimeCtrl>.instance.SendMessage("OnApplicationQuit");	// as the engine sends it
+
+		server.ClockOffset += TimeSpan.FromMinutes(40);	// 12-01 00:30
 		Launch();
 		Assert.Equal(5, PlayerData.GetInstance().Get(46));
 	}

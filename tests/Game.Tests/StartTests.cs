@@ -59,4 +59,40 @@ public class StartTests
 		Assert.Equal(2, PlayerData.GetInstance().Get(PlayerData.PARAM.ENERGY));
 		Assert.Equal("user-7", PlayerData.GetInstance().GetUser(1));
 	}
+
+	[Fact]
+	public void EquipLoadsWithoutAnExceptionAndPutsTheMotherShipAtZTen()
+	{
+		// The scene file's objects its root's Init finds: the NGUI root, camera and panels, the
+		// main camera, the skybox and the mother ship; the scene is loaded over them (additive).
+		GameObject uiCamera = new GameObject("Camera");
+		uiCamera.transform.parent = new GameObject("UI Root (2D)").transform;
+		GameObject anchor = new GameObject("Anchor_TL");
+		anchor.transform.parent = uiCamera.transform;
+		new GameObject("Panel_TL").transform.parent = anchor.transform;
+		foreach (string name in new[] { "Interface", "Panel", "Panel_TR", "Panel_R", "Panel_L", "Panel_BTM", "EquipPanel", "ScrollPanel" })
+			new GameObject(name);
+		GameObject mainCamera = new GameObject("Main Camera");
+		mainCamera.tag = "MainCamera";
+		mainCamera.AddComponent<Camera>();
+		RenderSettings.skybox = new Material((Shader)null);
+		GameObject mothership = new GameObject("equip_mothership_01");
+		GameObject blueShip = new GameObject("blue_ship");
+		blueShip.transform.parent = mothership.transform;
+		new GameObject("boost").transform.parent = blueShip.transform;
+
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try {
+			Application.LoadLevelAdditive("equip_new");
+			PlayerLoop.Step();
+		} finally {
+			Console.SetOut(console);
+		}
+
+		Assert.Contains("Loaded scene equip_new", log.ToString());
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal(10f, mothership.transform.position.z);
+	}
 }
