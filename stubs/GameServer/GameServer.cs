@@ -56,6 +56,12 @@ public class GameServer
 	/// <summary>Words that make ngword.php answer valid = 0 for a name holding one.</summary>
 	public List<string> NgWords = new List<string>();
 
+	/// <summary>The news INIT and RESUME hand out; null for none.</summary>
+	public string News;
+
+	/// <summary>The raid boss INIT hands out: its number, the item its kill gives and its full life; null for none.</summary>
+	public (int BossNo, string ItemId, int HpMax)? Raid;
+
 	/// <summary>Base address, e.g. "http://127.0.0.1:8080/"; the asset base is Url + "asset/".</summary>
 	public string Url { get; }
 
@@ -183,13 +189,13 @@ public class GameServer
 			}
 			r["reward"] = 0;	// nothing on this server hands out rewards
 			r["user_id"] = user.Id;
-			r["news"] = null;
+			r["news"] = News;
 			r["level_gacha"] = Enumerable.Range(0, 4).Select(i => (object)new Dictionary<string, object> { ["level"] = i, ["is_open"] = 1 }).ToList();
 			r["prize_list"] = NullIfEmpty(user.Prizes);
 			r["present_list"] = NullIfEmpty(user.Presents);
 			if (path == "ggeservlet/init") {
 				r["server_time"] = Now();
-				r["raid"] = null;
+				r["raid"] = Raid == null ? null : new Dictionary<string, object> { ["boss_no"] = Raid.Value.BossNo, ["item_id"] = Raid.Value.ItemId, ["hp_max"] = Raid.Value.HpMax };
 			}
 			break;
 		case "ggeservlet/name":

@@ -108,6 +108,7 @@ namespace UnityEngine
 			buttons.Clear(); prevButtons.Clear(); pendingButtons.Clear();
 			keys.Clear(); prevKeys.Clear(); pendingKeys.Clear();
 			s_Touches = s_Pending = new Touch[0];
+			TouchScreenKeyboard.SetTypedText(null);
 			mousePosition = Vector3.zero;
 		}
 	}
@@ -223,7 +224,7 @@ namespace UnityEngine
 		{
 			string p = path.ToLowerInvariant();
 			if (p.Contains("materials/") || p.Contains("/boss_st") || p.Contains("/skyboxes/")) return typeof(Material);
-			if (p.Contains("tex") || p.Contains("/back/") || p.Contains("/vpad/") || p.Contains("profilepic") || p.StartsWith("true/effect/")) return typeof(Texture2D);
+			if (p.Contains("tex") || p.Contains("/ab_picture/") || p.Contains("/back/") || p.Contains("/vpad/") || p.Contains("profilepic") || p.StartsWith("true/effect/")) return typeof(Texture2D);
 			return typeof(GameObject);
 		}
 
@@ -266,16 +267,24 @@ namespace UnityEngine
 
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
 
-	/// <summary>The device keyboard: it opens with the text given and is done at once.</summary>
+	/// <summary>
+	/// The device keyboard: it is done at once, holding what the user typed (set by a host or test
+	/// with SetTypedText, as Input's state is set) or, when nothing was typed, the text it opened with.
+	/// </summary>
 	public class TouchScreenKeyboard
 	{
+		static string s_Typed;
+		/// <summary>Host/test call: the text the user types into the next keyboard opened.</summary>
+		public static void SetTypedText(string text) { s_Typed = text; }
 		public string text { get; set; }
 		public bool done { get { return true; } }
 		public bool active { get; set; }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure)
 		{
 			Debug.Log("TouchScreenKeyboard.Open");
-			return new TouchScreenKeyboard { text = text, active = true };
+			TouchScreenKeyboard keyboard = new TouchScreenKeyboard { text = s_Typed ?? text, active = true };
+			s_Typed = null;
+			return keyboard;
 		}
 	}
 

@@ -75,9 +75,12 @@ namespace UnityEngine
 					foreach (Component c in go.components)
 						if (type.IsInstanceOfType(c)) found.Add(c);
 				}
-			return found.ToArray();
+			// As in Unity, the array is of the type asked for, so callers may cast it to T[].
+			Array typed = Array.CreateInstance(type, found.Count);
+			for (int i = 0; i < found.Count; i++) typed.SetValue(found[i], i);
+			return (Object[])typed;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 	}
 
 	public sealed class GameObject : Object

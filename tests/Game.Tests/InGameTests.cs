@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The in-game jobs as the Play scene joins them: the continue screen with and without the
-/// continue purchase.
+/// continue purchase, the pause, and the continue after the last life.
 /// </summary>
 public class InGameTests
 {
@@ -19,16 +19,58 @@ public class InGameTests
 		GoogleIAB.clearOwnedForTest();
 	}
 
+	// NGUI's script of the UI camera, which the NGUI stand-in leaves out; the pause and the continue
+	// screen switch on the script of every object under "UI Root (2D)".
+	class UICamera : MonoBehaviour { }
+
 	// The scene's NGUI parts the continue screen builds on: the root holding the atlas and the
-	// shop panel, and the UI camera its buttons are hit through.
+	// shop panel, and the UI camera its buttons are hit through, under the UI root with the anchored
+	// panels the game's interface (ngui_interface.init) puts its parts on.
 	static void SceneInterface()
 	{
 		new GameObject("Interface");
 		new GameObject("Panel_Shop");
-		GameObject cameraObject = new GameObject("Camera");
+		GameObject cameraObject = new GameObject("Camera", typeof(UICamera));
 		Camera camera = cameraObject.AddComponent<Camera>();
 		camera.orthographic = true;
 		cameraObject.transform.position = new Vector3(0f, 0f, -5f);
+		cameraObject.transform.parent = new GameObject("UI Root (2D)", typeof(UIRoot)).transform;
+		foreach (string side in new[] { "", "_L", "_R", "_TL", "_TR", "_TOP", "_BL", "_BR" }) {
+			GameObject anchor = new GameObject("Anchor" + side, typeof(UIAnchor));
+			anchor.transform.parent = cameraObject.transform;
+			new GameObject("Panel" + side, typeof(UIPanel)).transform.parent = anchor.transform;
+		}
+	}
+
+	// The scene's player (the ships and robos it switches between, each with its gun, option and
+	// life scripts, under "Player" with its controller) and Play's start as far as these jobs need
+	// it: the input and the sound (BaseScene.defaultInit), the lives the title set, and
+	// GameManager.Init, which registers the player and builds the game's interface before the
+	// player wakes. (The robo's rig, which the gun of the object named "3" looks for, is left out:
+	// the robo is not used here.)
+	static PlayerController ScenePlayer()
+	{
+		GameObject player = new GameObject("Player", typeof(Player_Blade));
+		GameObject[] children = new GameObject[6];
+		for (int i = 0; i < 6; i++) {
+			children[i] = new GameObject(i < 3 ? "ship" + i : "robo" + (i - 3), typeof(MeshRenderer), typeof(BoxCollider),
+				typeof(PlayerGun), typeof(PlayerOption), typeof(PlayerLifeController));
+			children[i].transform.parent = player.transform;
+		}
+		player.SetActive(false);
+		PlayerController controller = player.AddComponent<PlayerController>();
+		controller.childObject = children;
+
+		MyInput.InitInput();
+		MySound.Init();
+		GameManager.TitleInit();
+		GameObject scene = new GameObject("Play");	// the scene root the player reads the play state from, kept asleep
+		scene.SetActive(false);
+		scene.AddComponent<Play>();
+		GameManager.SetNowScene(scene);
+		GameManager.Init(player);
+		player.SetActive(true);
+		return controller;
 	}
 
 	// One tap on the named button, through the UI camera.
@@ -93,5 +135,61 @@ public class InGameTests
 		Tap("button_spr[2]");
 		Assert.True(screen.Check_Exit());
 		Assert.True(screen.get_continue_result());
+	}
+
+	/// <summary>
+	/// A pause during play stops the scene's scripts and time; its resume button starts them again.
+	/// </summary>
+	[Fact]
+	public void Pause_stops_the_scene_scripts_until_its_resume_button_is_tapped()
+	{
+		SceneInterface();
+		new GameObject("EquipUI", typeof(UIRoot));
+		GameObject resume = new GameObject("pause_resume_spr", typeof(UISprite));	// the pause menu's resume button
+		resume.transform.parent = GameObject.Find("Panel").transform;
+		resume.transform.localPosition = new Vector3(0f, 300f, 0f);
+		resume.transform.localScale = new Vector3(64f, 64f, 0f);
+		Ngui_Lib.AddWidgetCollider(resume);
+		PlayerController player = ScenePlayer();
+
+		// The pause button is pressed (ngui_interface.press_button_p marks the pause) and Play
+		// builds its pause.
+		ngui_interface.set_pause(true);
+		UnityEngine.Object.Instantiate(Resources.Load("Prefab/Pause", typeof(GameObject)));
+		PlayerLoop.Run(0.5f);
+		Assert.False(player.enabled);
+		Assert.Equal(0f, Time.timeScale);
+
+		Tap("pause_resume_spr");
+		Assert.True(player.enabled);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(GameObject.Find("Pause(Clone)"));
+	}
+
+	/// <summary>
+	/// After the last life the continue dialog opens over the frozen game; taking the stored
+	/// continue gives the player's lives back and the game runs on.
+	/// </summary>
+	[Fact]
+	public void Continue_after_the_last_life_gives_the_lives_back()
+	{
+		SceneInterface();
+		_ = MonoSingleton<TimeCtrl>.instance;	// made at the title, kept across scenes
+		PlayerController player = ScenePlayer();
+		PlayerData.GetInstance().Set(CONSUMPTION.RENSHOU, 1);
+
+		// The last life is lost: Play puts up the continue.
+		GameManager.SetPlayerLife(0, 0);
+		GameObject continueObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Continue"));
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Dialog_Continue(Clone)") != null, 3f));
+		Assert.False(player.enabled);
+		Assert.Equal(0f, Time.timeScale);
+		PlayerLoop.Run(0.5f);
+
+		Tap("button_spr[0]");
+		Assert.True(continueObject == null);
+		Assert.Equal(GameManager.PLAYER_LIFE_INIT, GameManager.GetPlayerLife(0));
+		Assert.True(player.enabled);
+		Assert.Equal(1f, Time.timeScale);
 	}
 }

@@ -132,14 +132,15 @@ public class PlayTests
 	{
 		// What Play's GameManager.Init sets for the player's hits: the lives (as the title sets
 		// them), the player's controller (kept asleep: the ships and guns it would set up are not
-		// needed) and the fade a hit flashes. Init itself stops at the skybox, whose picture comes
-		// from the downloaded bundles.
+		// needed), the fade a hit flashes and no invulnerability (a continue in an earlier test
+		// leaves some). Init itself needs the whole in-game interface, which InGameTests builds.
 		GameManager.TitleInit();
 		GameObject player = new GameObject("Player");
 		player.SetActive(false);
 		GameManager.SetPlayerController(player.AddComponent<PlayerController>());
 		GameObject fade = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("FadePrefab"));
 		typeof(GameManager).GetField("fadeScript", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, fade.GetComponent<FadePrefab>());
+		typeof(GameManager).GetField("playerInvalidTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 		// The main ship, tagged Player, takes the hits.
 		GameObject ship = new GameObject("0");
 		ship.tag = "Player";

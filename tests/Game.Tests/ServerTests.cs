@@ -224,6 +224,47 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
+	public void NameTypedInTheRankingComesBackInItsList()
+	{
+		SignIn();
+		Assert.True(Exchange(NetworkUtility.eStub.RESULT_SCORE));
+		// The title scene's background, NGUI root, panel and camera (screen 640x960, one unit a pixel), then the ranking over them.
+		new GameObject("Plane").AddComponent<MeshRenderer>();
+		new GameObject("Interface");
+		new GameObject("Panel");
+		Camera cam = new GameObject("Camera").AddComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = 480f;
+		cam.transform.position = new Vector3(0f, 0f, -5f);
+		new GameObject("Interface_ranking").AddComponent<ngui_ranking>();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("dialog_name1") != null, 10f));
+		UILabel top = GameObject.Find("dialog_name1").GetComponent<UILabel>();
+
+		TouchScreenKeyboard.SetTypedText("ACE");
+		Vector3 p = GameObject.Find("tap_area_spr").transform.position;
+		Input.mousePosition = new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, 0f);
+		Input.SetMouseButton(0, true);
+		PlayerLoop.Step();
+		Input.SetMouseButton(0, false);
+
+		// The first row of the list fetched again after the name is sent, in the player's own colour.
+		Assert.True(PlayerLoop.RunUntil(() => top.text == "[AF8000]ACE[-]", 10f));
+	}
+
+	[Fact]
+	public void RaidFromInitIsThePlaysOldBoss()
+	{
+		server.Raid = (3, "raid_item", 5000);
+
+		SignIn();
+		PlayerData.setRaidBoss_Param();	// as Title's SAVE phase does
+		GameManager.OldBoss_Initalize();
+
+		Assert.Equal(3, GameManager.OldBoss_GetType());
+		Assert.Equal(5000, GameManager.OldBoss_GetLife());
+	}
+
+	[Fact]
 	public void RequestTheServerCannotServeFails()
 	{
 		// No user id yet: the server answers a nonzero return_code to a name registration.
