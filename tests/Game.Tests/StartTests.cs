@@ -64,7 +64,7 @@ public class StartTests
 	public void EquipLoadsWithoutAnExceptionAndPutsTheMotherShipAtZTen()
 	{
 		// The scene file's objects its root's Init finds: the NGUI root, camera and panels, the
-		// main camera, the skybox and the mother ship; the scene is loaded over them (additive).
+		// main camera, the skybox, the background and the mother ship; the scene is loaded over them (additive).
 		GameObject uiCamera = new GameObject("Camera");
 		uiCamera.transform.parent = new GameObject("UI Root (2D)").transform;
 		GameObject anchor = new GameObject("Anchor_TL");
@@ -76,6 +76,7 @@ public class StartTests
 		mainCamera.tag = "MainCamera";
 		mainCamera.AddComponent<Camera>();
 		RenderSettings.skybox = new Material((Shader)null);
+		new GameObject("BgPlane").AddComponent<MeshRenderer>();
 		GameObject mothership = new GameObject("equip_mothership_01");
 		GameObject blueShip = new GameObject("blue_ship");
 		blueShip.transform.parent = mothership.transform;
