@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu screens as their scenes join them: the title menu and the ranking opened over it.
+/// The menu screens as their scenes join them: the title menu and the ranking opened over it, the
+/// sound room, the credits and the tutorial.
 /// </summary>
 public class MenuTests
 {
@@ -12,16 +13,30 @@ public class MenuTests
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid().ToString("N")));
 		PlayerLoop.Reset();
+		AssetBundleManager.Clear();
 	}
 
-	/// <summary>The title scene's NGUI panel and its camera (screen 640x960, one unit a pixel), then the menu.</summary>
-	static void BuildTitleMenu()
+	/// <summary>A menu scene's main camera and NGUI root: Interface, its panels (centre, screen corners, scroll list) and the camera (screen 640x960, one unit a pixel).</summary>
+	static void BuildMenuPanels()
 	{
+		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		new GameObject("Interface");
 		new GameObject("Panel");
+		new GameObject("ScrollPanel").AddComponent<UIPanel>();
+		string[] corners = { "Panel_TL", "Panel_TR", "Panel_BL", "Panel_BR" };
+		for (int i = 0; i < corners.Length; i++) {
+			new GameObject(corners[i]).transform.position = new Vector3(i % 2 == 0 ? -320f : 320f, i < 2 ? 480f : -480f, 0f);
+		}
 		Camera cam = new GameObject("Camera").AddComponent<Camera>();
 		cam.orthographic = true;
 		cam.orthographicSize = 480f;
 		cam.transform.position = new Vector3(0f, 0f, -5f);
+	}
+
+	/// <summary>The title scene's panels and camera, then the menu.</summary>
+	static void BuildTitleMenu()
+	{
+		BuildMenuPanels();
 		ngui_title.init();
 	}
 
@@ -72,5 +87,94 @@ public class MenuTests
 		}
 		ngui_title.ChangeCollision(true);
 		Assert.Equal("button[3]", TapAt(ScreenOf("button[3]")));
+	}
+
+	/// <summary>Mouse at a screen point, pressed or released, then the tutorial's frames for 0.6 s, as its scene's root runs them (a page's slide takes 0.5 s).</summary>
+	static void TutorialMouse(ngui_tutorial tutorial, Vector3 screen, bool down)
+	{
+		Input.mousePosition = screen;
+		Input.SetMouseButton(0, down);
+		for (int i = 0; i < 36; i++) {
+			PlayerLoop.Step();
+			tutorial.update();
+		}
+	}
+
+	/// <summary>The tutorial's page: page p sets its first panel on slot p of the five, at x -2, 6, 4, 2, 0.</summary>
+	static int TutorialPage()
+	{
+		return Array.IndexOf(new[] { -2f, 6f, 4f, 2f, 0f }, GameObject.Find("Tutorial_Panel_4(Clone)").transform.localPosition.x);
+	}
+
+	[Fact]
+	public void SoundRoomPlatePlaysItsOpenedTrackUntilTappedAgainAndBackReturnsToTitle()
+	{
+		PlayerLoop.RegisterScene("title", typeof(Title));
+		PlayerData.GetInstance().Init();
+		PlayerData.bgm_no = 2;	// track 2 played in a game, so opened
+		PlayerData.GetInstance().Set_BgmOpen();
+		PlayerData.bgm_no = -1;
+		BuildMenuPanels();
+		new GameObject("soundroom").AddComponent<ngui_soundroom>();
+		Vector3 plate2 = ScreenOf("button_play_spr2");
+
+		Assert.Equal(string.Empty, TapAt(plate2 - new Vector3(0f, 82f, 0f)));	// plate 3: its track is not open
+		Assert.Equal("button_play_spr2", TapAt(plate2));
+		Assert.Equal(2, PlayerData.bgm_no);
+		Assert.Equal("btn_play", GameObject.Find("button_play_spr2").GetComponent<UISprite>().spriteName);
+		TapAt(plate2);
+		Assert.Equal(-1, PlayerData.bgm_no);
+		Assert.Equal("btn_play_off", GameObject.Find("button_play_spr2").GetComponent<UISprite>().spriteName);
+
+		Input.mousePosition = ScreenOf("back_button_spr");
+		Input.SetMouseButton(0, true);
+		PlayerLoop.Step();
+		Assert.Equal("title", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void CreditsDragScrollsTheListHeldAtItsEndsAndBackReturnsToTitle()
+	{
+		PlayerLoop.RegisterScene("title", typeof(Title));
+		BuildMenuPanels();
+		Credit credit = new GameObject("credit").AddComponent<Credit>();
+		Assert.True(PlayerLoop.RunUntil(() => credit.GetSceneState() == SceneState.PLAY, 3f));
+		Transform list = GameObject.Find("ScrollPanel").transform;
+
+		Input.SetMouseButton(0, true);
+		float[] drag = { 500f, 400f, 600f, 3000f };	// press, down 100 past the top, up 200, up past the bottom
+		float[] held = { -70f, -70f, 130f, 770f };
+		for (int i = 0; i < drag.Length; i++) {
+			Input.mousePosition = new Vector3(320f, drag[i], 0f);
+			PlayerLoop.Step();
+			Assert.Equal(held[i], list.localPosition.y);
+		}
+		Input.SetMouseButton(0, false);
+		PlayerLoop.Step();
+
+		TapAt(ScreenOf("back_button_spr"));
+		Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "title", 3f));
+	}
+
+	[Fact]
+	public void TutorialArrowsAndSwipesTurnPagesWrappingAtTheEndsButAShortSwipeNone()
+	{
+		BuildMenuPanels();
+		new GameObject("Tutorial").AddComponent<Camera>().transform.parent = new GameObject("CameraGroup").transform;	// where the exit button is looked for
+		// The scene's root, Tutorial, first asks the manual's host (outside) for its page count; the pages are the same.
+		ngui_tutorial tutorial = GameObject.Find("Interface").AddComponent<ngui_tutorial>();
+		tutorial.Init_TutorialData();
+		TutorialMouse(tutorial, Vector3.zero, false);
+		Assert.Equal(0, TutorialPage());
+
+		Vector3 left = ScreenOf("cursor_side1"), right = ScreenOf("cursor_side0"), mid = new Vector3(320f, 480f, 0f), swipe = new Vector3(100f, 0f, 0f);
+		Vector3[] from = { left, right, mid + swipe, mid - swipe, mid };
+		Vector3[] to = { left, right, mid - swipe, mid + swipe, mid + swipe / 5f };	// the last moves 20 pixels
+		int[] page = { 4, 0, 1, 0, 0 };
+		for (int i = 0; i < page.Length; i++) {
+			TutorialMouse(tutorial, from[i], true);
+			TutorialMouse(tutorial, to[i], false);
+			Assert.Equal(page[i], TutorialPage());
+		}
 	}
 }
