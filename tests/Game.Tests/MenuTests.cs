@@ -5,15 +5,28 @@ using Xunit;
 
 /// <summary>
 /// The menu screens as their scenes join them: the title menu and the ranking opened over it, the
-/// sound room, the credits and the tutorial.
+/// sound room, the credits, the tutorial and the stage select.
 /// </summary>
-public class MenuTests
+public class MenuTests : IDisposable
 {
+	GameServer server;
+
 	public MenuTests()
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid().ToString("N")));
 		PlayerLoop.Reset();
 		AssetBundleManager.Clear();
+	}
+
+	/// <summary>After the stage select: the server stand-in stopped, its bundles and addresses dropped.</summary>
+	public void Dispose()
+	{
+		if (server != null) {
+			server.Stop();
+			AssetBundleManager.Clear();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+			Environment.SetEnvironmentVariable("ASSET_SERVER_URL", null);
+		}
 	}
 
 	/// <summary>A menu scene's main camera and NGUI root: Interface, its panels (centre, screen corners, scroll list) and the camera (screen 640x960, one unit a pixel).</summary>
@@ -176,5 +189,82 @@ public class MenuTests
 			TutorialMouse(tutorial, to[i], false);
 			Assert.Equal(page[i], TutorialPage());
 		}
+	}
+
+	/// <summary>
+	/// The stage select scene: the picture bundles the loader fetched (from the server stand-in,
+	/// which also answers the scene's Facebook check), the clock Title starts, the NGUI root, panels,
+	/// background plane and UI camera, the planet camera, the planet line (stage n at x = 1.2 n), the
+	/// planet prefab's collider and number plates and the boss picture atlas's material. Then the
+	/// scene's root script.
+	/// </summary>
+	void BuildStageSelect()
+	{
+		server = new GameServer(GameServer.FreePort());
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		Environment.SetEnvironmentVariable("ASSET_SERVER_URL", server.Url + "asset/");
+		MySound.Init();
+		Stg2AbMan loader = MonoSingleton<Stg2AbMan>.instance;
+		loader.StartCoroutine(loader.Load());
+		Assert.True(PlayerLoop.RunUntil(() => !loader.IsLoadWait() && !loader.IsLoadFailed(), 5f));
+		MonoSingleton<TimeCtrl>.instance.resetTime();
+
+		BuildMenuPanels();
+		foreach (string name in new[] { "PlanetBox", "Cursor_Compass" }) {
+			new GameObject(name);
+		}
+		new GameObject("Panel_BTM").transform.position = new Vector3(0f, -480f, 0f);
+		new GameObject("Plane").AddComponent<MeshRenderer>();
+		GameObject planetCamera = new GameObject("PlanetCamera");
+		planetCamera.AddComponent<Camera>().orthographic = true;
+		Transform line = new GameObject("planet_line").transform;
+		for (int i = 0; i <= 200; i++) {
+			GameObject point = new GameObject("point" + i);
+			point.transform.parent = line;
+			point.transform.localPosition = new Vector3((1 - i) * 0.2f, 0f, 0f);
+		}
+		GameObject planet = (GameObject)Resources.Load("Prefab/Other/Planet_0", typeof(GameObject));
+		planet.AddComponent<BoxCollider>();
+		for (int i = 0; i < 3; i++) {
+			new GameObject("Planet_num" + i, typeof(MeshRenderer)).transform.parent = planet.transform;
+		}
+		((GameObject)Resources.Load("material/boss_capture/boss_capture", typeof(GameObject))).GetComponent<UIAtlas>().spriteMaterial = new Material((Shader)null);
+
+		PlayerLoop.RegisterScene("ReadyPlay", typeof(ReadyPlay));
+		new GameObject("stage_select").AddComponent<StageSelect>();
+	}
+
+	[Fact]
+	public void StageSelectStartsAnOpenPlanetForOneEnergyAndWithoutEnergyOpensTheEnergyDialog()
+	{
+		PlayerData data = PlayerData.GetInstance();
+		data.Init();
+		data.Set(PlayerData.PARAM.STAGE_1, 2);			// stages 0 to 2 of the first galaxy are open
+		data.Set(PlayerData.PARAM.PLAYER_LIFE_NUM, 0);
+		BuildStageSelect();
+		PlayerLoop.Run(1f);
+		Assert.Null(GameObject.Find("m_btn_start"));
+
+		// A tap on planet 2 zooms in on it and slides in its information with the start button.
+		Camera planets = GameObject.Find("PlanetCamera").GetComponent<Camera>();
+		TapAt(planets.WorldToScreenPoint(GameObject.Find("Planet_2").transform.position));
+		PlayerLoop.Run(1.5f);
+		Assert.NotNull(GameObject.Find("m_btn_start"));
+
+		// Without energy the start opens the energy dialog and the stage select stays.
+		Assert.Equal("m_btn_start", TapAt(ScreenOf("m_btn_start")));
+		PlayerLoop.Run(1f);
+		Assert.NotNull(GameObject.Find("Interface_facebook(Clone)"));
+		Assert.NotEqual("ReadyPlay", Application.loadedLevelName);
+
+		// The dialog closed (as ngui_facebook closes it) with one energy got: the start spends it
+		// and loads ReadyPlay with stage 2.
+		UnityEngine.Object.FindObjectOfType<StageSelect>().SetSnsDialogFlag(false);
+		data.Set(PlayerData.PARAM.PLAYER_LIFE_NUM, 1);
+		TapAt(ScreenOf("m_btn_start"));
+		Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "ReadyPlay", 3f));
+		Assert.Equal(2, GameManager.GetStageNumber());
+		Assert.Equal(0, data.Get(PlayerData.PARAM.PLAYER_LIFE_NUM));
 	}
 }

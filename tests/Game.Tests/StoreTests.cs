@@ -11,6 +11,7 @@ public class StoreTests
 {
 	const int AD_OFF = 3;			// StoreData.ItemData index of "ad_off" (not consumed)
 	const int ENERGY_MAX = 0;		// StoreData.ItemData index of "energy_max" (consumed)
+	const int LV3_GACHA = 7;		// StoreData.ItemData index of "lv3_sw_gacha" (consumed), gacha level 2
 
 	public StoreTests()
 	{
@@ -38,6 +39,19 @@ public class StoreTests
 		{
 			AdBannerObserver.setAdvertisingFlg(false);
 		}
+	}
+
+	// The shop's gacha step (ngui_shop BuyItem_Setting, goods 5 to 8): on success the gacha prefab
+	// opens at level index - 5; null when the purchase fails.
+	static ngui_gacha BuyGacha(int index)
+	{
+		if (!Buy(index))
+		{
+			return null;
+		}
+		ngui_gacha gacha = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("material/prefab/Interface_Gacha_prefab"))).GetComponent<ngui_gacha>();
+		gacha.Set_GachaLevel(index - 5);
+		return gacha;
 	}
 
 	[Fact]
@@ -82,5 +96,43 @@ public class StoreTests
 		BuyAdOff();
 
 		Assert.True(AdManager.Instance.isHideForever);
+	}
+
+	[Fact]
+	public void GachaPurchase_PutsAWeaponOfItsLevelInTheDropBox_WhenOwned_AndOpensNoGachaWhenUnpaid()
+	{
+		// The shop scene's NGUI root, the panels the gacha and weapon select build on, the UI camera.
+		foreach (string name in new[] { "Interface", "Panel", "Panel_L", "Panel_R" })
+		{
+			new GameObject(name);
+		}
+		Camera camera = new GameObject("Camera").AddComponent<Camera>();
+		camera.orthographic = true;
+		camera.transform.position = new Vector3(0f, 0f, -5f);
+		PlayerData data = PlayerData.GetInstance();
+		data.Init();
+
+		Assert.Null(BuyGacha(LV3_GACHA));
+
+		// Bought: the draw spins, flashes and shows its weapon, then waits for the equip button.
+		GoogleIAB.markOwnedForTest("lv3_sw_gacha");
+		ngui_gacha gacha = BuyGacha(LV3_GACHA);
+		PlayerLoop.Run(4f);
+		Input.mousePosition = camera.WorldToScreenPoint(GameObject.Find("dialog_button_using_spr").transform.position);
+		Input.SetMouseButton(0, true);
+		PlayerLoop.Step();
+		Input.SetMouseButton(0, false);
+		Assert.True(PlayerLoop.RunUntil(() => gacha.Check_Exit(), 5f));
+
+		// The shop then opens weapon select with the weapon drawn, alone in the drop box (the shop
+		// passes itself, which weapon select calls back only on its exit).
+		ngui_weapon_select select = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("material/prefab/Interface_WeaponSelect_prefab"))).GetComponent<ngui_weapon_select>();
+		select.SetWeapon(null, gacha.GetWeapon());
+		PlayerLoop.Step();
+		int weapon = data.weapon_dropbox_Contents_Get(0);
+		Assert.Equal(gacha.GetWeapon(), weapon);
+		Assert.Equal(2, data.weapon_getLevel(weapon));
+		Assert.Equal(-1, data.weapon_dropbox_Contents_Get(1));
+		Assert.Equal("weapon_icon" + data.weapon_getType(weapon), GameObject.Find("drop___icon_spr0").GetComponent<UISprite>().spriteName);
 	}
 }
