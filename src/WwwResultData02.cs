@@ -1,62 +1,9 @@
-using UnityEngine;
-using System.Collections.Generic;
-using LitJson;
-
 /// <summary>
 /// Second form of the stage result, sent to the same resultscore URL: the stage, the level, the
 /// total score and the experience only. Only return_code is read from the reply.
 /// </summary>
-public class WwwResultData02 : MonoSingleton<WwwResultData02>
+public class WwwResultData02 : WwwReturnCodeData<WwwResultData02>
 {
-	public override void Init()
-	{
-	}
-
-	bool checkJson( string json )
-	{
-		Dictionary<string, JsonType> KEY_TABLE = new Dictionary<string, JsonType>
-		{
-			{ JsonFieldName.RETURN_CODE,	JsonType.Int },
-		};
-
-		// JSON表記かどうかをチェック.
-		if( !JsonChecker.CheckJsonFormat( json ) )
-			return false;
-
-		// 指定のフィールドが存在するかチェック.
-		if( !JsonChecker.CheckField( json, KEY_TABLE ) )
-			return false;
-
-		JsonData jsonData = JsonMapper.ToObject( json );
-
-		// JSONの型をチェック.
-		if( !JsonChecker.CheckJsonType( jsonData, KEY_TABLE ) )
-			return false;
-
-		return true;
-	}
-
-	public bool SetData( string json )
-	{
-		try
-		{
-			if( !checkJson( json ) )
-				return false;
-
-			JsonData jsonData = JsonMapper.ToObject( json );
-
-			if( (int)jsonData[ JsonFieldName.RETURN_CODE ] != 0 )
-				return false;
-		}
-		catch( System.Exception e )
-		{
-			Debug.Log( "WwwResultData02: " + e );
-			return false;
-		}
-
-		return true;
-	}
-
 	// 送信用のJSON情報取得.
 	public string GetSendJson()
 	{
