@@ -29,24 +29,12 @@ public class EnergyAdsTests : IDisposable
 		PlayerData.GetInstance().Init();
 	}
 
-	/// <summary>Sends a request as the screens do and steps frames until it ends; true on success.</summary>
-	static bool Exchange(NetworkUtility.eStub stub, params string[] param)
-	{
-		NetworkUtility.instance.WwwRequest(stub, param);
-		Stopwatch clock = Stopwatch.StartNew();
-		while (!NetworkUtility.instance.IsEnd() && clock.Elapsed < TimeSpan.FromSeconds(10)) {
-			PlayerLoop.Step();
-			Thread.Sleep(1);
-		}
-		return NetworkUtility.instance.IsSuccess();
-	}
-
 	/// <summary>Title's INIT and the refill from the server time, on a new TimeCtrl as an app start makes it.</summary>
 	static void Launch()
 	{
 		UnityEngine.Object.DestroyImmediate(MonoSingleton<TimeCtrl>.instance.gameObject);
 		NetworkUtility.instance.Init();
-		Assert.True(Exchange(NetworkUtility.eStub.INIT, new string[0]));
+		Assert.True(ServerTests.Exchange(NetworkUtility.eStub.INIT, new string[0]));
 		MonoSingleton<TimeCtrl>.instance.setTime();
 		PlayerData.GetInstance().SetUser(1, WwwInitData.instance.GetUserId());
 	}
@@ -67,7 +55,7 @@ public class EnergyAdsTests : IDisposable
 	public void APresentSentWhileInTheBackgroundBecomesEnergyOnResume()
 	{
 		Launch();
-		Assert.True(Exchange(NetworkUtility.eStub.PRESENT_ADD));
+		Assert.True(ServerTests.Exchange(NetworkUtility.eStub.PRESENT_ADD));
 		PlayerData.GetInstance().Set(46, 1);
 		new GameObject("Interface");
 		new GameObject("Panel");

@@ -32,7 +32,7 @@ public class ServerTests : IDisposable
 	}
 
 	/// <summary>Sends a request as the screens do and steps frames until it ends; true on success.</summary>
-	static bool Exchange(NetworkUtility.eStub stub, params string[] param)
+	internal static bool Exchange(NetworkUtility.eStub stub, params string[] param)
 	{
 		NetworkUtility.instance.WwwRequest(stub, param);
 		Stopwatch clock = Stopwatch.StartNew();
