@@ -203,11 +203,7 @@ public class MenuTests : IDisposable
 		server = new GameServer(GameServer.FreePort());
 		server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		Environment.SetEnvironmentVariable("ASSET_SERVER_URL", server.Url + "asset/");
-		MySound.Init();
-		Stg2AbMan loader = MonoSingleton<Stg2AbMan>.instance;
-		loader.StartCoroutine(loader.Load());
-		Assert.True(PlayerLoop.RunUntil(() => !loader.IsLoadWait() && !loader.IsLoadFailed(), 5f));
+		Assert.True(ServerTests.LoadBundles(server.Url + "asset/"));
 		MonoSingleton<TimeCtrl>.instance.resetTime();
 
 		BuildMenuPanels();

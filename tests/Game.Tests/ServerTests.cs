@@ -63,7 +63,7 @@ public class ServerTests : IDisposable
 	}
 
 	/// <summary>The bundle download as LoadAssetBundle starts it; false when it ends failed.</summary>
-	bool LoadBundles(string assetUrl)
+	internal static bool LoadBundles(string assetUrl)
 	{
 		Environment.SetEnvironmentVariable("ASSET_SERVER_URL", assetUrl);
 		AssetBundleManager.Clear();
