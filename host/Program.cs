@@ -16,7 +16,7 @@ public static class Program
 		PlayerLoop.RegisterScene("stage_select", typeof(StageSelect));
 		PlayerLoop.RegisterScene("equip_new", typeof(Equip));
 		PlayerLoop.RegisterScene("ReadyPlay", typeof(ReadyPlay));
-		PlayerLoop.RegisterScene("Play", typeof(Play));
+		PlayerLoop.RegisterScene("play", typeof(Play));
 		PlayerLoop.RegisterScene("credit", typeof(Credit));
 		PlayerLoop.RegisterScene("soundroom", typeof(ngui_soundroom));
 		PlayerLoop.RegisterScene("tutorial", typeof(Tutorial));

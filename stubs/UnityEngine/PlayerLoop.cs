@@ -293,6 +293,7 @@ namespace UnityEngine
 				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
+			name = scenes.Keys.First(key => scenes.Comparer.Equals(key, name));	// reported as registered, as Unity reports a scene's own name
 			if (!pendingAdditive) {
 				foreach (GameObject go in objects.ToList())
 					if (!go.m_Destroyed && go.transform.parent == null && !go.keepOnLoad) Kill(go, false);

@@ -17,6 +17,7 @@ public class InGameTests
 		PlayerLoop.Reset();
 		PlayerData.GetInstance().Init();
 		GoogleIAB.clearOwnedForTest();
+		GameManager.Set_DialogActivece(false);	// a shop left open by another test holds it; clear as at launch
 	}
 
 	// NGUI's script of the UI camera, which the NGUI stand-in leaves out; the pause and the continue
@@ -135,6 +136,27 @@ public class InGameTests
 		Tap("button_spr[2]");
 		Assert.True(screen.Check_Exit());
 		Assert.True(screen.get_continue_result());
+	}
+
+	/// <summary>
+	/// Play entered as ReadyPlay enters it ("Play"): the shop opened there (from the status
+	/// screen) shows goods 0 and 5 to 8, which play doesn't sell, as bought.
+	/// </summary>
+	[Fact]
+	public void ShopOpenedInPlayEnteredAsReadyPlayEntersItShowsGoodsZeroAndFiveToEightAsBought()
+	{
+		Program.RegisterScenes();
+		Application.LoadLevel("Play");
+		PlayerLoop.Step();
+		SceneInterface();
+		GameObject shop = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("material/prefab/Interface_Shop_prefab"));
+		shop.GetComponent("ngui_shop");	// the status screen reads its shop script
+		PlayerLoop.Run(1f);
+
+		foreach (int goods in new[] { 0, 6, 7, 8 }) {
+			Assert.Equal("panel_off_" + goods, GameObject.Find("goods_window_spr" + goods).GetComponent<UISprite>().spriteName);
+		}
+		Assert.Equal("panel_on_1", GameObject.Find("goods_window_spr1").GetComponent<UISprite>().spriteName);
 	}
 
 	/// <summary>

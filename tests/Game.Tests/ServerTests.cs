@@ -124,11 +124,11 @@ public class ServerTests : IDisposable
 	public void ReadyPlaySendsStartThenLoadsPlay()
 	{
 		PlayerLoop.RegisterScene("ReadyPlay", typeof(ReadyPlay));
-		PlayerLoop.RegisterScene("Play", typeof(Play));
+		PlayerLoop.RegisterScene("play", typeof(Play));
 
 		Application.LoadLevel("ReadyPlay");
 
-		Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "Play", 10f));
+		Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "play", 10f));
 		Assert.Equal(new List<string> { "ggeservlet/start" }, server.Requests);
 	}
 
