@@ -60,7 +60,7 @@ public class EnemyGroupTests
 	[InlineData(11, 3)]
 	[InlineData(12, 3)]
 	[InlineData(14, 10)]	// the generator always gives pattern 14 model 10
-	public void Wave_spawns_its_enemies_moves_them_down_their_route_and_ends(int pattern, int model)
+	public void WaveSpawnsItsEnemiesMovesThemDownTheirRouteAndEnds(int pattern, int model)
 	{
 		EnemyGroup group = StartGenerator()[pattern];
 		group.Ready(model, 20);	// count as the generator gives it below stage 20

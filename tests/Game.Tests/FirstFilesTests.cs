@@ -28,7 +28,7 @@ public class FirstFilesTests
 	public FirstFilesTests() { PlayerLoop.Reset(); }
 
 	[Fact]
-	public void MyMath_ScreenEdgesAreTheCameraViewOnTheGround_WithTheBottomStripLeftOut()
+	public void MyMathScreenEdgesAreTheCameraViewOnTheGroundWithTheBottomStripLeftOut()
 	{
 		GameObject go = new GameObject("Main Camera");
 		go.tag = "MainCamera";
@@ -47,7 +47,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void MyMath_TableTrigFoldsAnyAngleAndSplineRunsFromFirstToLastPoint()
+	public void MyMathTableTrigFoldsAnyAngleAndSplineRunsFromFirstToLastPoint()
 	{
 		GameObject go = new GameObject("Main Camera");
 		go.tag = "MainCamera";
@@ -70,7 +70,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void FacebookJsonCodec_DecodesAFriendsRequestList_AndGivesNullForABrokenString()
+	public void FacebookJsonCodecDecodesAFriendsRequestListAndGivesNullForABrokenString()
 	{
 		// A gift request made by the game itself, as the server hands it back in a request list.
 		Dictionary<string, string> param = FacebookParamMan.GetGetItemParam("user 77", new[] { "10", "20" }, 5);
@@ -95,7 +95,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void FacebookParamMan_UsesJapaneseTextOnlyOnJapaneseDevices()
+	public void FacebookParamManUsesJapaneseTextOnlyOnJapaneseDevices()
 	{
 		SystemLanguage was = Application.systemLanguage;
 		try {
@@ -109,7 +109,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void JsonChecker_FormatFieldAndTypeChecks()
+	public void JsonCheckerFormatFieldAndTypeChecks()
 	{
 		string json = "{\"user_id\":\"12\",\"exp\":30,\"raid\":[{\"boss\":3}],\"news\":null}";
 		JsonData data = JsonMapper.ToObject(json);
@@ -131,7 +131,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void AssetBundleManager_RegistersADownload_AndLoadsItAgainFromTheCacheAfterUnload()
+	public void AssetBundleManagerRegistersADownloadAndLoadsItAgainFromTheCacheAfterUnload()
 	{
 		using (BundleServer server = new BundleServer()) {
 			string key = "first_files_bundle_" + server.Port;
@@ -157,7 +157,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void AssetBundleManager_AFailedDownloadRegistersNothingButStoresTheCrc()
+	public void AssetBundleManagerAFailedDownloadRegistersNothingButStoresTheCrc()
 	{
 		using (BundleServer server = new BundleServer()) {
 			string url = server.Url + "missing";
@@ -170,7 +170,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void Line_TrianglesHitByCrossingEdgesOrByContainment()
+	public void LineTrianglesHitByCrossingEdgesOrByContainment()
 	{
 		Vector2[] big = { new Vector2(0, 0), new Vector2(10, 0), new Vector2(0, 10) };
 		Vector2[] inside = { new Vector2(1, 1), new Vector2(2, 1), new Vector2(1, 2) };
@@ -187,7 +187,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void BossCustomizeTable_PicksTheWeaponRowByStageBand()
+	public void BossCustomizeTablePicksTheWeaponRowByStageBand()
 	{
 		BossCustomizeTable table = new BossCustomizeTable();
 		Assert.Null(table.getWeaponTable());
@@ -200,7 +200,7 @@ public class FirstFilesTests
 	}
 
 	[Fact]
-	public void Effects_DestroyThemselvesAfterTheirTime()
+	public void EffectsDestroyThemselvesAfterTheirTime()
 	{
 		GameObject limited = new GameObject("limit");
 		limited.AddComponent<EffectTimeLimit>().timeLimit = 0.5f;

@@ -87,7 +87,7 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void Continue_screen_answers_yes_at_once_with_a_stored_continue()
+	public void ContinueScreenAnswersYesAtOnceWithAStoredContinue()
 	{
 		SceneInterface();
 		PlayerData.GetInstance().Set(CONSUMPTION.RENSHOU, 1);
@@ -100,7 +100,7 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void Continue_screen_without_a_stored_continue_buys_one_and_tells_an_unpaid_purchase()
+	public void ContinueScreenWithoutAStoredContinueBuysOneAndTellsAnUnpaidPurchase()
 	{
 		SceneInterface();
 		ngui_continue screen = new GameObject("Dialog_Continue").AddComponent<ngui_continue>();
@@ -123,7 +123,7 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void Continue_screen_continues_once_the_continue_is_bought()
+	public void ContinueScreenContinuesOnceTheContinueIsBought()
 	{
 		SceneInterface();
 		GoogleIAB.markOwnedForTest(StoreData.ItemData[9].product_id);
@@ -163,7 +163,7 @@ public class InGameTests
 	/// A pause during play stops the scene's scripts and time; its resume button starts them again.
 	/// </summary>
 	[Fact]
-	public void Pause_stops_the_scene_scripts_until_its_resume_button_is_tapped()
+	public void PauseStopsTheSceneScriptsUntilItsResumeButtonIsTapped()
 	{
 		SceneInterface();
 		new GameObject("EquipUI", typeof(UIRoot));
@@ -193,7 +193,7 @@ public class InGameTests
 	/// continue gives the player's lives back and the game runs on.
 	/// </summary>
 	[Fact]
-	public void Continue_after_the_last_life_gives_the_lives_back()
+	public void ContinueAfterTheLastLifeGivesTheLivesBack()
 	{
 		SceneInterface();
 		_ = MonoSingleton<TimeCtrl>.instance;	// made at the title, kept across scenes

@@ -67,7 +67,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Stage_ends_only_after_the_built_boss_is_destroyed()
+	public void StageEndsOnlyAfterTheBuiltBossIsDestroyed()
 	{
 		SceneCustomizer();
 		GameManager.vanguard_enemy_time = 0f;	// vanguard over: the boss comes next (Play's start sets it again)
@@ -91,7 +91,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Old_boss_of_a_boss_wave_is_handed_to_the_old_boss_scene_until_it_is_gone()
+	public void OldBossOfABossWaveIsHandedToTheOldBossSceneUntilItIsGone()
 	{
 		new GameObject("BossCustmizer").AddComponent<Customizer>().enabled = false;
 		GameObject[] models = new GameObject[25];
@@ -128,7 +128,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Enemy_shot_that_meets_the_player_takes_one_life()
+	public void EnemyShotThatMeetsThePlayerTakesOneLife()
 	{
 		// What Play's GameManager.Init sets for the player's hits: the lives (as the title sets
 		// them), the player's controller (kept asleep: the ships and guns it would set up are not

@@ -55,13 +55,13 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void Purchase_IsNotPurchased_WhenUnpaid()
+	public void PurchaseIsNotPurchasedWhenUnpaid()
 	{
 		Assert.False(Buy(ENERGY_MAX));
 	}
 
 	[Fact]
-	public void Purchase_Succeeds_WhenTestMarkedOwned_AndConsumesIt()
+	public void PurchaseSucceedsWhenTestMarkedOwnedAndConsumesIt()
 	{
 		GoogleIAB.markOwnedForTest("energy_max");
 
@@ -70,7 +70,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void Restore_GrantsNothing()
+	public void RestoreGrantsNothing()
 	{
 		Stg2StoreMan store = MonoSingleton<Stg2StoreMan>.instance;
 		store.Restore();
@@ -81,7 +81,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void AdOffPurchase_KeepsAds_WhenUnpaid()
+	public void AdOffPurchaseKeepsAdsWhenUnpaid()
 	{
 		BuyAdOff();
 
@@ -89,7 +89,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void AdOffPurchase_HidesAdsForever_WhenOwned()
+	public void AdOffPurchaseHidesAdsForeverWhenOwned()
 	{
 		GoogleIAB.markOwnedForTest("ad_off");
 
@@ -99,7 +99,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void GachaPurchase_PutsAWeaponOfItsLevelInTheDropBox_WhenOwned_AndOpensNoGachaWhenUnpaid()
+	public void GachaPurchasePutsAWeaponOfItsLevelInTheDropBoxWhenOwnedAndOpensNoGachaWhenUnpaid()
 	{
 		// The shop scene's NGUI root, the panels the gacha and weapon select build on, the UI camera.
 		foreach (string name in new[] { "Interface", "Panel", "Panel_L", "Panel_R" })
