@@ -18,14 +18,17 @@ public class CountingSingleton : MonoSingleton<CountingSingleton>
 /// </summary>
 public class BaseClassesTests
 {
-	/// <summary>A camera 10 units above the ground looking straight down, then MyMath's edges.</summary>
-	private static void InitScreen()
+	/// <summary>
+	/// A new loop with a camera the given height above the ground looking straight down, then
+	/// Hit's and MyMath's edges.
+	/// </summary>
+	internal static void InitScreen(float height)
 	{
 		PlayerLoop.Reset();
 		GameObject cam = new GameObject("Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
-		cam.transform.position = new Vector3(0, 10, 0);
+		cam.transform.position = new Vector3(0, height, 0);
 		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
 		Hit.InitHit();
 		MyMath.InitMath();
@@ -121,7 +124,7 @@ public class BaseClassesTests
 	[Fact]
 	public void ScreenOutChecksUseTheEdgeThenTheMargins()
 	{
-		InitScreen();
+		InitScreen(10f);
 		float left = MyMath.GetScreenLeftOfWorld();
 		float top = MyMath.GetScreenTopOfWorld();
 		Assert.True(left < MyMath.GetScreenRightOfWorld() && MyMath.GetScreenBottomOfWorld() < top);
@@ -145,7 +148,7 @@ public class BaseClassesTests
 	[Fact]
 	public void ScreenOutAdjustClampsAndReportsEachEdgeBit()
 	{
-		InitScreen();
+		InitScreen(10f);
 		float left = MyMath.GetScreenLeftOfWorld(), right = MyMath.GetScreenRightOfWorld();
 		float bottom = MyMath.GetScreenBottomOfWorld(), top = MyMath.GetScreenTopOfWorld();
 		float midZ = (bottom + top) / 2;
@@ -169,7 +172,7 @@ public class BaseClassesTests
 	[Fact]
 	public void PlayerIsKeptInsideWithTheShipInsets()
 	{
-		InitScreen();
+		InitScreen(10f);
 		float left = MyMath.GetScreenLeftOfWorld(), bottom = MyMath.GetScreenBottomOfWorld();
 
 		Vector3 p = new Vector3(left - 5, 0, bottom - 5);

@@ -26,14 +26,7 @@ public class EnemyGroupTests
 
 	static EnemyGroup[] StartGenerator()
 	{
-		PlayerLoop.Reset();
-		GameObject cameraObject = new GameObject("Main Camera");
-		cameraObject.tag = "MainCamera";
-		cameraObject.AddComponent<Camera>();
-		cameraObject.transform.position = new Vector3(0f, 30f, 0f);
-		cameraObject.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-		Hit.InitHit();
-		MyMath.InitMath();
+		BaseClassesTests.InitScreen(30f);
 
 		GameObject[] models = new GameObject[25];
 		GameObject zako = Prefab(typeof(Enemy));

@@ -30,13 +30,7 @@ public class FirstFilesTests
 	[Fact]
 	public void MyMathScreenEdgesAreTheCameraViewOnTheGroundWithTheBottomStripLeftOut()
 	{
-		GameObject go = new GameObject("Main Camera");
-		go.tag = "MainCamera";
-		go.AddComponent<Camera>();
-		go.transform.position = new Vector3(0, 10, 0);
-		go.transform.rotation = Quaternion.Euler(90, 0, 0);
-
-		MyMath.InitMath();
+		BaseClassesTests.InitScreen(10f);
 
 		// 60 degree view from height 10 on a 640x960 screen.
 		float halfH = 10f * Mathf.Tan(30f * Mathf.Deg2Rad), halfW = halfH * 640f / 960f;

@@ -16,16 +16,8 @@ public class PlayTests
 		string dir = Path.Combine(Path.GetTempPath(), "playtests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-		PlayerLoop.Reset();
+		BaseClassesTests.InitScreen(30f);
 		PlayerData.GetInstance().Init();
-
-		GameObject cameraObject = new GameObject("Main Camera");
-		cameraObject.tag = "MainCamera";
-		cameraObject.AddComponent<Camera>();
-		cameraObject.transform.position = new Vector3(0f, 30f, 0f);
-		cameraObject.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-		Hit.InitHit();
-		MyMath.InitMath();
 	}
 
 	static int s_prefabCount;
