@@ -15,7 +15,7 @@ public class EnergyAdsTests : IDisposable
 
 	public EnergyAdsTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "energy-ads-tests-" + Guid.NewGuid().ToString("N")));
+		PlayerDataTests.NewSaveFolder("energy-ads-tests");
 		server = new GameServer(GameServer.FreePort());
 		server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +9,7 @@ public class InGameTests
 {
 	public InGameTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "ingametests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		PlayerDataTests.NewSaveFolder("ingametests");
 		PlayerLoop.Reset();
 		PlayerData.GetInstance().Init();
 		GoogleIAB.clearOwnedForTest();

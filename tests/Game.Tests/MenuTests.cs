@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +12,7 @@ public class MenuTests : IDisposable
 
 	public MenuTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid().ToString("N")));
+		PlayerDataTests.NewSaveFolder("menu-tests");
 		PlayerLoop.Reset();
 		AssetBundleManager.Clear();
 	}

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -13,9 +11,7 @@ public class PlayTests
 {
 	public PlayTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "playtests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		PlayerDataTests.NewSaveFolder("playtests");
 		BaseClassesTests.InitScreen(30f);
 		PlayerData.GetInstance().Init();
 	}

@@ -11,11 +11,15 @@ public class PlayerDataTests
 {
 	public PlayerDataTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "playerdatatests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		NewSaveFolder("playerdatatests");
 		PlayerLoop.Reset();
 		PlayerData.GetInstance().Init();
+	}
+
+	// A new, empty folder for the PlayerPrefs file, under the given name.
+	internal static void NewSaveFolder(string name)
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N")));
 	}
 
 	// A new run: the PlayerPrefs file is read again, then Logo's Init and Load.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -16,7 +15,7 @@ public class ServerTests : IDisposable
 
 	public ServerTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid().ToString("N")));
+		PlayerDataTests.NewSaveFolder("server-tests");
 		server = new GameServer(GameServer.FreePort());
 		server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);

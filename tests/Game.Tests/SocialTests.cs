@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Prime31;
 using UnityEngine;
@@ -14,8 +12,7 @@ public class SocialTests
 {
 	public SocialTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-			Path.Combine(Path.GetTempPath(), "SocialTests-" + Guid.NewGuid().ToString("N")));
+		PlayerDataTests.NewSaveFolder("SocialTests");
 		PlayerLoop.Reset();
 		FacebookAndroid.CloseTestSession();
 	}

@@ -10,8 +10,7 @@ public class StartTests
 {
 	public StartTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "starttests-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		PlayerDataTests.NewSaveFolder("starttests");
 		Program.RegisterScenes();
 		PlayerLoop.Reset();
 	}

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,9 +13,7 @@ public class StoreTests
 
 	public StoreTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "storetests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		PlayerDataTests.NewSaveFolder("storetests");
 		PlayerLoop.Reset();
 		GoogleIAB.clearOwnedForTest();
 	}
