@@ -110,7 +110,11 @@ public static class AssetBundleManager
 				yield return null;
 			}
 			yield return wwwCrc;
-			uint downloadedCrc = uint.Parse( wwwCrc.text );
+			uint downloadedCrc = 0;
+			bool crcParsed = wwwCrc.error == null && uint.TryParse( wwwCrc.text, out downloadedCrc );
+			if ( !crcParsed ) {
+				Debug.Log ("WWW CRC Error : " + wwwCrc.error + "<URL>" + crcUrl );
+			}
 			
 
 			// A cached copy of the same version is used instead of downloading. crc is checked
@@ -138,8 +142,10 @@ public static class AssetBundleManager
 					Debug.Log("AssetBundle Name: " + key_name);
 				}
 	    	}
-	    	// Written whether or not the bundle loaded.
-	    	PlayerPrefs.SetString( key_name, downloadedCrc.ToString() );
+	    	// Written whether or not the bundle loaded, once the checksum has been read.
+	    	if ( crcParsed ) {
+	    		PlayerPrefs.SetString( key_name, downloadedCrc.ToString() );
+	    	}
 			
 			//AssetBundleオブジェクトの解放は管理側が責任を持つ
 			// WWWオブジェクトを開放する
