@@ -130,11 +130,11 @@ public class BoomerangShot : AttackBase
 				Vector3 VecC;
 
 				//壁があったら反射させる
-				VecC.x		= ang * blockVector.x * 2.0f - moveVector.x;
-				VecC.z		= ang * blockVector.z * 2.0f - moveVector.z;
+				VecC.x		= moveVector.x - ang * blockVector.x * 2.0f;
+				VecC.z		= moveVector.z - ang * blockVector.z * 2.0f;
 				VecC.y		= 0;
-				// Atan2 takes x first here, unlike the z-first call at start.
-				angle		= Mathf.Atan2(VecC.x,VecC.z);
+				// Atan2 takes z first here, as in the call at start.
+				angle		= Mathf.Atan2(VecC.z,VecC.x);
 			    angle *= Mathf.Rad2Deg;
 			    moveVector.x	= MyMath.t_Cos(angle * deg2Rad);
 			    moveVector.z	= MyMath.t_Sin(angle * deg2Rad);
