@@ -124,9 +124,9 @@ public class BossMove : MonoBehaviour
 		
 		m_AttackFrame = 3.0f;
 		if(m_StageNo > 50){
-				// m_StageNo/20 is integer division, so stage 60 gives 40-3 = 37 seconds before the
+				// m_StageNo/20 is integer division, so stage 60 gives 4-3 = 1 second before the
 				// random 0-2 second jitter is added. This path runs only above stage 50.
-				m_AttackFrame = 40.0f-m_StageNo/20;
+				m_AttackFrame = 4.0f-m_StageNo/20;
 				if(m_AttackFrame < 0.5f)
 				{
 						m_AttackFrame = 0.5f;
