@@ -103,12 +103,12 @@ public class CameraAnimation : MonoBehaviour
 
 	public void Pause()
   	{
-  		// Uses playName, the enum name, so for Boss_camera the state looked up is "Boss_camera",
-  		// not the clip that was played.
+  		// Uses anim_name, the clip that was played, so for Boss_camera the state looked up is
+  		// "Take 001".
   		if(playName != null)
   		{
-  			speed = refAnimation[playName].speed;
-	  		refAnimation[playName].speed = 0.0f;
+  			speed = refAnimation[anim_name].speed;
+	  		refAnimation[anim_name].speed = 0.0f;
   		}
   	}
   	
@@ -116,7 +116,7 @@ public class CameraAnimation : MonoBehaviour
   	{
   		if(playName != null)
   		{
-  			refAnimation[playName].speed = speed;
+  			refAnimation[anim_name].speed = speed;
   		}
   	}
 }
