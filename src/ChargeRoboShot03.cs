@@ -84,8 +84,8 @@ public class ChargeRoboShot03 : MonoBehaviour
 	{
 		refTargetTransform			= target;
 		this.velocity				= velocity;
-		// deg2Rad here already includes the angle, so P_Angle is angle² in radians.
-		deg2Rad						= 0.0174532925f * angle;
+		// deg2Rad is the degree-to-radian factor, so P_Angle is the angle in radians.
+		deg2Rad						= 0.0174532925f;
 		float	P_Angle				= angle * deg2Rad;
 
 		// The z component is fixed at −1 before normalising, so the start direction always leans
