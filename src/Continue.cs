@@ -158,6 +158,11 @@ public class  Continue : MonoBehaviour
 						if(enemyGenerator != null)
 						{
 							enemyGenerator.enabled = false;
+							for(int i = 0; i < refActiveMonoScript.Length; i++)
+							{
+								if(refActiveMonoScript[i] == enemyGenerator)
+									refActiveMonoScript[i] = null;
+							}
 						}
 						
 						// The boss sequence object is hidden so it does not resume when the paused
