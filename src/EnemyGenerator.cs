@@ -708,6 +708,7 @@ public class EnemyGenerator : MonoBehaviour
 
                 break;
             case (int)ENEMY_KIND.OLD_BOSS:
+                old_bossType = param_stage_no;
                 enemy = enemies[param_pattern_index];
                 enemy.Ready(param_model_index);
                 enemyNumInGroup = enemy.EnemyAllNum();
