@@ -313,8 +313,8 @@ public class EnemyGroup16 : EnemyGroup
 		if(refGoastObject != null)
 		{
 			nextRouteId++;
-			// Wraps at routeNum-1, so the last slot is written only at the initial fill.
-			if(nextRouteId >= routeNum - 1)
+			// Wraps at routeNum, so every slot is written in turn.
+			if(nextRouteId >= routeNum)
 			{
 				nextRouteId = 0;
 				isOneLoop = true;
