@@ -303,8 +303,8 @@ public class EnemyGroup18 : EnemyGroup {
     }
 
 		nextRouteId++;
-		// The index wraps before reaching rlen-1, so recording uses slots 0 to rlen-2.
-		if(nextRouteId >= (rlen - 1)) {
+		// The index wraps on reaching rlen, so recording uses slots 0 to rlen-1.
+		if(nextRouteId >= rlen) {
 			nextRouteId = 0;
 			isOneLoop = true;
 		}
