@@ -148,8 +148,8 @@ public class Enemy_Compliance_Group_Base: EnemyGroup {
 	// Normal EnemyGenerate.
 	protected virtual void EnemyGenerate_Sequence(){
 		for( int loop = 0; loop < enemyGroupNum; loop++ ){
-			// Interval zero means spawn everything this frame. The loop ends only when allNum
-			// reaches zero, so a group that cannot spawn its count would loop forever.
+			// Interval zero means spawn everything this frame. The loop ends when allNum
+			// reaches zero or this group cannot spawn another member this frame.
 			if( frame_interval == 0 && allNum >= 0 ){
 				while(true){
 				if( createNumbers[loop] < enemyNum[loop] && refEnemyObjects[loop][createNumbers[loop]] == null ){
@@ -157,6 +157,8 @@ public class Enemy_Compliance_Group_Base: EnemyGroup {
 					newEnemy.SetId( enemyId );
 					createNumbers[loop]++;
 					allNum--;
+					}else{
+						break;
 					}
 
 					if( allNum <= 0 ){
