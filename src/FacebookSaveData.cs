@@ -48,7 +48,11 @@ public class FacebookSaveData {
 			string data = PlayerData.GetInstance().GetUser(3);
 			
 			if(data != null && data != string.Empty) {
-				m_Body = JsonMapper.ToObject<SaveBody>(data);
+				try {
+					m_Body = JsonMapper.ToObject<SaveBody>(data);
+				} catch(System.Exception) {
+					Debug.Log("FacebookSaveData: LoadError");
+				}
 			}
 			
 			// Missing fields in older or empty saves are filled with empty lists so callers never
