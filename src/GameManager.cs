@@ -649,7 +649,7 @@ int num_life= 5 + PlayerData.GetInstance().Get(50);
 		if (num >= GameManager.weapon_level_table[max_level]){
 			return -1;
 		}
-		for(int i=0;i<max_level;i++){
+		for(int i=0;i<=max_level;i++){
 			if (GameManager.weapon_level_table[i] >= num){
 				return GameManager.weapon_level_table[i];
 			}
