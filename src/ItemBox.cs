@@ -75,6 +75,7 @@ public class ItemBox : MonoBehaviour {
 		for( int i=0; i<num; i++ ){
 			if( createItemObject[i] == null ){
 				createItemObject[i] = itemObject;
+				break;
 			}
 		}
 	}
