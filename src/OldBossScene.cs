@@ -357,13 +357,10 @@ public class OldBossScene : MonoBehaviour {
 			GameManager.Reset_Viberate();
 			// 横回転を戻す.
 			refPlayerController.ResetRoll();
-			bool	playChange = true;
-			// Busy-waits inside a single frame, so the frame does not finish until isChangeEffect
-			// returns false.
-			while(playChange){
-				if(!refPlayerController.isChangeEffect()){
-					playChange = false;
-				}
+			bool	playChange = refPlayerController.isChangeEffect();
+			// Stays in this state and checks again next frame until isChangeEffect returns false.
+			if(playChange){
+				break;
 			}
 			refPlayerController.InitParamAttack();
 			refPlayerController.enabled = false;
