@@ -43,7 +43,7 @@ public class Pause : MonoBehaviour
 		if (child == 0)
 		{
 			MonoBehaviour go = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-			go.enabled = true;
+			if (go != null) go.enabled = true;
 			return;
 		}
 
@@ -53,7 +53,7 @@ public class Pause : MonoBehaviour
 		}
 
 		MonoBehaviour script = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-		script.enabled = true;
+		if (script != null) script.enabled = true;
 	}
 
 	/*==================================================
