@@ -1138,6 +1138,7 @@ public partial class PlayerController : MonoBehaviour
             if (state == (int)STATE.ROBO)
             {
 				//スラッシュモードの終わり
+				ResetTargetMove() ;
 				refPlayer_Blade.ListClear() ;
 				m_target_move_flg = false ;
 
