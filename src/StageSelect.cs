@@ -2433,7 +2433,7 @@ public class StageSelect : GalaxyBaseScene
 		}
 		
 		if (flg == true) {
-			for (int i=0; i < rank_user_num; i++) {
+			for (int i=0; i < rank_user_num && i < RANKING_NUM; i++) {
 				profile_name[i].SetActiveRecursively (true);
 			}
 		}
@@ -3049,14 +3049,14 @@ public class StageSelect : GalaxyBaseScene
 			return true;
 		case 2:
 			
-			rank_user_num = WwwLevel.instance.GetUserNum();
+			int level_user_num = WwwLevel.instance.GetUserNum();
 			
-			if( rank_user_num != 0 ){
+			if( level_user_num != 0 ){
 
-				level_fb_name = new string[rank_user_num];
-				level_fb_stage = new int[rank_user_num];
+				level_fb_name = new string[level_user_num];
+				level_fb_stage = new int[level_user_num];
 		
-				for( int i = 0; i < rank_user_num; i++ ){
+				for( int i = 0; i < level_user_num; i++ ){
 					level_fb_name[i] = WwwLevel.instance.GetUserName( i );
 					level_fb_stage[i] = WwwLevel.instance.GetUserProgress( i );
 
