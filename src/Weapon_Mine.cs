@@ -88,9 +88,9 @@ public class Weapon_Mine : AttackBase {
 					m_BoxCollider = m_MineObject[i].AddComponent<BoxCollider>();
 				}
 
-				// The live update divides by 3, while creation divides by 2, so the collider
-				// shrinks after the first frame. For mines 6 apart, the size goes from 3 to 2.
-				float scale = Vector3.Distance(mine_pos_list[i] , mine_pos_list[i+1] )/3;
+				// The live update divides by 2, as creation does, so the collider keeps its
+				// created size. For mines 6 apart, the size stays 3.
+				float scale = Vector3.Distance(mine_pos_list[i] , mine_pos_list[i+1] )/2;
 				m_BoxCollider.center = Vector3.zero;
 				m_BoxCollider.size = new Vector3(scale,1.0f,scale);
 				m_BoxCollider.isTrigger = true;
