@@ -32,6 +32,7 @@ public class WwwEquipData : MonoSingleton<WwwEquipData> {
 
 		} catch (System.Exception ex) {
 			Debug.Log ( "WwwEquip: " + ex );
+			return false;
 		}
 
 		return true;
