@@ -95,7 +95,7 @@ public class WwwInitData : MonoSingleton<WwwInitData> {
 				}
 			}
 			
-			if( data["prize_list"] != null ) {
+			if( data["prize_list"] != null && data["prize_list"].Count > 0 ) {
 				if (!JsonChecker.CheckField(json, prize_define)) {
 					break;
 				}
@@ -104,7 +104,7 @@ public class WwwInitData : MonoSingleton<WwwInitData> {
 				}
 			}
 
-			if( data["present_list"] != null ) {
+			if( data["present_list"] != null && data["present_list"].Count > 0 ) {
 				if (!JsonChecker.CheckField(json, present_define)) {
 					break;
 				}
