@@ -74,9 +74,9 @@ public class WwwResumeData : MonoSingleton<WwwResumeData>
 		if( !JsonChecker.CheckJsonType( jsonData, KEY_TABLE ) )
 			return false;
 
-		// Only element 0 of each list is type-checked. An empty list throws there, which SetData
-		// catches and turns into false.
-		if( jsonData[ "prize_list" ] != null )
+		// Only element 0 of each list is type-checked. An empty prize or present list is skipped;
+		// an empty level_gacha throws there, which SetData catches and turns into false.
+		if( jsonData[ "prize_list" ] != null && jsonData[ "prize_list" ].Count > 0 )
 		{
 			// 指定のフィールドが存在するかチェック.
 			if( !JsonChecker.CheckField( json, prize_list ) )
@@ -87,7 +87,7 @@ public class WwwResumeData : MonoSingleton<WwwResumeData>
 				return false;
 		}
 
-		if( jsonData[ "present_list" ] != null )
+		if( jsonData[ "present_list" ] != null && jsonData[ "present_list" ].Count > 0 )
 		{
 			// 指定のフィールドが存在するかチェック.
 			if( !JsonChecker.CheckField( json, present_list ) )
