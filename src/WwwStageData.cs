@@ -81,7 +81,7 @@ public class WwwStageData : MonoSingleton<WwwStageData>
 
 	/// <summary>
 	/// Returns false for a failed check or a nonzero return_code. After an exception while reading
-	/// it still returns true, and the fields may be only partly updated.
+	/// it returns false, and the fields may be only partly updated.
 	/// </summary>
 	public bool SetData( string json )
 	{
@@ -119,6 +119,7 @@ public class WwwStageData : MonoSingleton<WwwStageData>
 		catch( System.Exception e )
 		{
 			Debug.Log( "WwwStage: " + e );
+			return false;
 		}
 
 		return true;
