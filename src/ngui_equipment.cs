@@ -1135,6 +1135,7 @@ public class ngui_equipment : MonoBehaviour {
 		// box_state 0 stops the icon blink. Alpha is reset on both pages so no icon is left half
 		// faded.
 		box_state = 0;
+		box_select_no = box_equip_no;
 		reset_weapon_icon_alpha();
 		icon_blink_time = 0;
 		select_weapon_box();
