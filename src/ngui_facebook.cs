@@ -1123,7 +1123,7 @@ public class ngui_facebook : MonoBehaviour
 				if( result_str == "cursor_left" ){
 					select_page_no--;
 					if( select_page_no < 0 ){
-						select_page_no = select_page_max-1;
+						select_page_no = Math.Max( select_page_max-1, 0 );
 					}
 					SetFriendsList( select_page_no, m_FriendIds.ToArray(), FacebookDataMan.FriendData );
 					return;
@@ -1154,7 +1154,7 @@ public class ngui_facebook : MonoBehaviour
 				if( result_str == "cursor_left" ){
 					select_page_no--;
 					if( select_page_no < 0 ){
-						select_page_no = select_page_max-1;
+						select_page_no = Math.Max( select_page_max-1, 0 );
 					}
 					SetFriendsList( select_page_no, m_FriendIds.ToArray(), FacebookDataMan.InviteData );
 					return;
@@ -1494,7 +1494,7 @@ public class ngui_facebook : MonoBehaviour
 			}
 			else
 			{
-				sns_seq = 10;
+				sns_seq = state_4;
 			}
 			break;
 
