@@ -183,6 +183,7 @@ public class ngui_interface : MonoBehaviour {
 		TOUCH_OFFSET_POS = -30.0f;
 
 		mini_screen_flg = true;
+		button_pos_change_flg = (PlayerData.GetInstance().Get( 42 ) & PlayerData.CONFIG_PAD_POSITION_MASK) != 0;
 
 		int i;
 		float height,width,init_pos_x,init_pos_y;
@@ -704,7 +705,7 @@ public class ngui_interface : MonoBehaviour {
 
 		PlayerData pd = PlayerData.GetInstance();
 		buff = pd.Get( 42 );
-		// The pad position setting is read after the buttons were built in their default position.
+		// The pad position setting is read again here; it was already applied when the buttons were built.
 		// Change_ButtonPos then reparents them to the panel on the chosen side.
 		if( (buff & PlayerData.CONFIG_PAD_POSITION_MASK) != 0){
 			button_pos_change_flg = true;
