@@ -395,6 +395,7 @@ public class ngui_ranking : MonoBehaviour {
 		}
 		dialog_ranking[0].SetActiveRecursively(false);
 		dialog_ranking[1].SetActiveRecursively(false);
+		tap_area_spr.SetActiveRecursively(false);
 		
 		Destroy(bg_plate_spr);
 		Destroy(dialog_spr);
@@ -415,6 +416,7 @@ public class ngui_ranking : MonoBehaviour {
 		}
 		Destroy(dialog_ranking[0]);
 		Destroy(dialog_ranking[1]);
+		Destroy(tap_area_spr);
 		
 		ngui.delete_AtlasObj();
 	}
