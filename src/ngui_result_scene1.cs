@@ -1348,7 +1348,7 @@ public class ngui_result_scene1 : MonoBehaviour
 			
 			// Slot 53 gets the next stage, but never past the last one. Example: clearing stage 5
 			// stores 6, and clearing stage 199 stores 199.
-			if(stageNo + 1 >= 200)	playerData.Set(53, stageNo % 200);
+			if(stageNo % 200 + 1 >= 200)	playerData.Set(53, stageNo % 200);
 			else					playerData.Set(53, (stageNo+1)%200);
 	}
 	
