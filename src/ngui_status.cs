@@ -1037,7 +1037,7 @@ static Vector3 touch_pos;		//タップ座標格納域
 					return;
 				}
 
-				if (strets == "button_shop")
+				if (strets == "shop_spr")
 				{
 					// Opens the shop as a separate prefab. The back button collider is disabled so
 					// it cannot be hit until GameManager reports that the dialog has closed.
