@@ -389,7 +389,7 @@ public class BossAppearSequence : MonoBehaviour
 		//子供がいなければリターン
 		if( child_num == 0 ){
 			MonoBehaviour script = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-			script.enabled = true;
+			if( script != null ) script.enabled = true;
 			return ;
 		}
 		
@@ -401,6 +401,6 @@ public class BossAppearSequence : MonoBehaviour
 		
 		//スクリプトを有効にする（この部分は再帰処理でないので最後に置く）
 		MonoBehaviour script_main = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-		script_main.enabled = true;
+		if( script_main != null ) script_main.enabled = true;
 	}
 }

@@ -470,7 +470,7 @@ public class OldBossScene : MonoBehaviour {
 		int childCount = parent.childCount;	
 		if(childCount == 0){
 			MonoBehaviour script = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-			script.enabled = true;
+			if( script != null ) script.enabled = true;
 			return;
 		}
 		
@@ -478,6 +478,6 @@ public class OldBossScene : MonoBehaviour {
 			NguiPauseOff(parent.GetChild(i));
 		}
 		MonoBehaviour ob = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-		ob.enabled = true;
+		if( ob != null ) ob.enabled = true;
 	}
 }

@@ -216,7 +216,7 @@ public class PlayStartSequence : MonoBehaviour
 		if (child == 0)
 		{
 			MonoBehaviour go = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-			go.enabled = true;
+			if (go != null) go.enabled = true;
 			return;
 		}
 
@@ -226,6 +226,6 @@ public class PlayStartSequence : MonoBehaviour
 		}
 
 		MonoBehaviour script = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-		script.enabled = true;
+		if (script != null) script.enabled = true;
 	}
 }

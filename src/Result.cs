@@ -285,13 +285,13 @@ public class Result : MonoBehaviour {
         int num = parent.childCount;
         if (num == 0) {
             MonoBehaviour mono = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-            mono.enabled = true;
+            if (mono != null) mono.enabled = true;
         } else {
             for( int i = 0; i < num; ++i) {
                 NguiPauseOff( parent.GetChild(i) );
             }
             MonoBehaviour mono = (MonoBehaviour)parent.gameObject.GetComponent("MonoBehaviour");
-            mono.enabled = true;
+            if (mono != null) mono.enabled = true;
         }
     }
 
