@@ -70,6 +70,18 @@ public class InGameTests
 		return controller;
 	}
 
+	// The interface with the pause menu's resume button on its panel, and the equipment screen's root.
+	static void PauseInterface()
+	{
+		SceneInterface();
+		new GameObject("EquipUI", typeof(UIRoot));
+		GameObject resume = new GameObject("pause_resume_spr", typeof(UISprite));
+		resume.transform.parent = GameObject.Find("Panel").transform;
+		resume.transform.localPosition = new Vector3(0f, 300f, 0f);
+		resume.transform.localScale = new Vector3(64f, 64f, 0f);
+		Ngui_Lib.AddWidgetCollider(resume);
+	}
+
 	// One tap on the named button, through the UI camera.
 	static void Tap(string button)
 	{
@@ -161,13 +173,7 @@ public class InGameTests
 	[Fact]
 	public void PauseStopsTheSceneScriptsUntilItsResumeButtonIsTapped()
 	{
-		SceneInterface();
-		new GameObject("EquipUI", typeof(UIRoot));
-		GameObject resume = new GameObject("pause_resume_spr", typeof(UISprite));	// the pause menu's resume button
-		resume.transform.parent = GameObject.Find("Panel").transform;
-		resume.transform.localPosition = new Vector3(0f, 300f, 0f);
-		resume.transform.localScale = new Vector3(64f, 64f, 0f);
-		Ngui_Lib.AddWidgetCollider(resume);
+		PauseInterface();
 		PlayerController player = ScenePlayer();
 
 		// The pause button is pressed (ngui_interface.press_button_p marks the pause) and Play
@@ -182,6 +188,27 @@ public class InGameTests
 		Assert.True(player.enabled);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(GameObject.Find("Pause(Clone)"));
+	}
+
+	/// <summary>
+	/// An object without a script under the interface's panel does not stop the pause: its resume
+	/// button still starts the game again.
+	/// </summary>
+	[Fact]
+	public void PauseWithAnObjectWithoutAScriptOnItsPanelStillResumes()
+	{
+		PauseInterface();
+		new GameObject("Frame").transform.parent = GameObject.Find("Panel").transform;
+		PlayerController player = ScenePlayer();
+
+		ngui_interface.set_pause(true);
+		UnityEngine.Object.Instantiate(Resources.Load("Prefab/Pause", typeof(GameObject)));
+		PlayerLoop.Run(0.5f);
+		Assert.Equal(0f, Time.timeScale);
+
+		Tap("pause_resume_spr");
+		Assert.True(player.enabled);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	/// <summary>
@@ -208,6 +235,33 @@ public class InGameTests
 		Assert.True(continueObject == null);
 		Assert.Equal(GameManager.PLAYER_LIFE_INIT, GameManager.GetPlayerLife(0));
 		Assert.True(player.enabled);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	/// <summary>
+	/// Answering No to the continue after the last life ends the game: the enemy generator stays
+	/// off when the frozen game is let go.
+	/// </summary>
+	[Fact]
+	public void NoToContinueLeavesTheEnemyGeneratorOff()
+	{
+		SceneInterface();
+		_ = MonoSingleton<TimeCtrl>.instance;	// made at the title, kept across scenes
+		ScenePlayer();
+		GameObject generatorObject = new GameObject("EnemyGenerator");	// the scene's, running when the last life goes
+		generatorObject.SetActive(false);
+		EnemyGenerator generator = generatorObject.AddComponent<EnemyGenerator>();
+		generator.enemyPrefab = new GameObject[25];
+		generatorObject.SetActive(true);
+
+		GameManager.SetPlayerLife(0, 0);
+		UnityEngine.Object.Instantiate(Resources.Load("Continue"));
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Dialog_Continue(Clone)") != null, 3f));
+		Assert.False(generator.enabled);
+		PlayerLoop.Run(0.5f);
+
+		Tap("button_spr[1]");
+		Assert.False(generator.enabled);
 		Assert.Equal(1f, Time.timeScale);
 	}
 }
