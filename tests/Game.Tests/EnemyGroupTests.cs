@@ -85,4 +85,30 @@ public class EnemyGroupTests
 			if (!(enemy is EnemyGoast)) enemy.SetDeath();
 		Assert.True(PlayerLoop.RunUntil(() => !group.Update() && group.IsDisappearEnemy(), 2f));
 	}
+
+	[Theory]
+	[InlineData(16)]
+	[InlineData(18)]
+	public void FollowersKeepTracingTheLeaderPathAfterTheRouteRecordWrapsAround(int pattern)
+	{
+		EnemyGroup group = StartGenerator()[pattern];
+		group.Ready(3, 20);
+
+		// Followers replay the leader's path a step a frame; none ever jumps back to a spawn point.
+		var last = new Dictionary<Enemy, Vector3>();
+		for (float t = 0f; t < 12f; t += PlayerLoop.FrameSeconds)
+		{
+			PlayerLoop.Step();
+			Assert.True(group.Update());
+			foreach (Enemy enemy in UnityEngine.Object.FindObjectsOfType<Enemy>())
+			{
+				if (enemy is EnemyGoast) continue;
+				Vector3 p = enemy.transform.position;
+				if (last.TryGetValue(enemy, out Vector3 before))
+					Assert.True(Vector3.Distance(p, before) < 2f, $"jumped at {t:0.00}s from {before} to {p}");
+				last[enemy] = p;
+			}
+		}
+		Assert.True(last.Count >= 20);
+	}
 }

@@ -164,6 +164,18 @@ public class FirstFilesTests
 	}
 
 	[Fact]
+	public void AssetBundleManagerLoadsABundleWhoseCrcFileIsMissingAndStoresNoCrc()
+	{
+		using (BundleServer server = new BundleServer()) {
+			string key = "first_files_nocrc_" + server.Port;
+			Drive(AssetBundleManager.DownLoadAndCache(server.Url + "nocrc", 1, 0, key));
+
+			Assert.NotNull(AssetBundleManager.Get(key));
+			Assert.False(PlayerPrefs.HasKey(key));
+		}
+	}
+
+	[Fact]
 	public void LineTrianglesHitByCrossingEdgesOrByContainment()
 	{
 		Vector2[] big = { new Vector2(0, 0), new Vector2(10, 0), new Vector2(0, 10) };
@@ -223,7 +235,8 @@ public class FirstFilesTests
 		done();
 	}
 
-	// Serves "<name>.data" (the crc text) and "<name>" (the bundle bytes) on a free loopback port.
+	// Serves "<name>.data" (the crc text) and "<name>" (the bundle bytes) on a free loopback port;
+	// "nocrc" is a bundle without a crc file.
 	sealed class BundleServer : IDisposable
 	{
 		readonly HttpListener listener = new HttpListener();
@@ -253,7 +266,7 @@ public class FirstFilesTests
 				lock (hits) hits[path] = Hits(path) + 1;
 				byte[] body = path == "/bundle.data" ? Encoding.UTF8.GetBytes("4321")
 					: path == "/missing.data" ? Encoding.UTF8.GetBytes("7")
-					: path == "/bundle" ? new byte[] { 1, 2, 3, 4 } : null;
+					: path == "/bundle" || path == "/nocrc" ? new byte[] { 1, 2, 3, 4 } : null;
 				ctx.Response.StatusCode = body == null ? 404 : 200;
 				if (body != null) ctx.Response.OutputStream.Write(body, 0, body.Length);
 				ctx.Response.Close();

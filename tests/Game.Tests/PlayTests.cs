@@ -116,6 +116,32 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void SurpriseOldBossFromTheSaveSetsTheBossTypeItsPartsRead()
+	{
+		// A saved, unbeaten old boss of type 2.
+		PlayerData data = PlayerData.GetInstance();
+		data.Set(112, 1);
+		data.Set(113, 2);
+		data.Set(114, 10);
+		new GameObject("BossCustmizer").AddComponent<Customizer>().enabled = false;
+		GameManager.vanguard_enemy_time = 0f;	// vanguard over: the surprise boss comes first
+		GameObject oldBoss = Prefab("OldBoss");
+		oldBoss.AddComponent<CharacterController>();
+		GameObject core = new GameObject("core");
+		core.transform.parent = oldBoss.transform;
+		core.AddComponent<MeshRenderer>();
+		oldBoss.AddComponent<EnemyBoss>();
+		GameObject[] models = new GameObject[25];
+		models[(int)EnemyGenerator.ENEMY_TYPE.OLD_BOSS_1 + 2] = oldBoss;
+		Random.seed = 18;	// the generator's 1-in-16 roll for the surprise boss comes up
+		SceneGenerator(models);
+
+		Assert.True(PlayerLoop.RunUntil(() => GameManager.Get_OldBossObject() != null, 2f));
+		Assert.Equal("OldBoss(Clone)", GameManager.Get_OldBossObject().name);
+		Assert.Equal(2, GameManager.GetBossType());
+	}
+
+	[Fact]
 	public void EnemyShotThatMeetsThePlayerTakesOneLife()
 	{
 		// What Play's GameManager.Init sets for the player's hits: the lives (as the title sets
