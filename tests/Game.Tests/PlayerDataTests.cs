@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -74,6 +75,20 @@ public class PlayerDataTests
 		Assert.Equal(-1, data.weapon_dropbox_Contents_Get(0));
 		Assert.Equal(-1, data.Get(113));
 		Assert.Equal(5, data.Get(PlayerData.PARAM.ENERGY));
+	}
+
+	[Fact]
+	public void ACorruptFacebookSlotLoadsAsNoEnergyRequests()
+	{
+		PlayerData data = PlayerData.GetInstance();
+		data.SetUser(3, "{\"RequestData\":[{");
+		data.Save();
+
+		NewRun();
+		// A new run starts with the Facebook store not yet loaded.
+		typeof(FacebookSaveData).GetField("m_Body", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+		Assert.Equal(0, FacebookPostMan.instance.RequestData_GetNum());
 	}
 
 	[Fact]

@@ -114,4 +114,43 @@ public class SocialTests
 		Assert.Equal(3, PlayerData.GetInstance().Get(46));
 		Assert.False(sns.CanPostNextMessage(SNSManager.SelectPlatform.Facebook));
 	}
+
+	// One tap on the named part of the energy dialog, through its UI camera.
+	static void Tap(string name)
+	{
+		Camera camera = GameObject.Find("Camera").GetComponent<Camera>();
+		Input.mousePosition = camera.WorldToScreenPoint(GameObject.Find(name).transform.position);
+		Input.SetMouseButton(0, true);
+		PlayerLoop.Step();
+		Input.SetMouseButton(0, false);
+		PlayerLoop.Run(0.5f);
+	}
+
+	[Fact]
+	public void TheGiftScreenWithoutFriendsStaysOnItsFirstPageWhenPagedLeft()
+	{
+		Stg2FacebookMan fb = Stg2FacebookMan.instance;
+		FacebookAndroid.OpenTestSession("100", "Ann", Friends());
+		fb.RequestLogin();
+		Assert.True(Finish(fb));
+
+		// The energy dialog over the stage select's NGUI root (Interface, Panel, Camera).
+		new GameObject("Interface");
+		new GameObject("Panel");
+		Camera camera = new GameObject("Camera").AddComponent<Camera>();
+		camera.orthographic = true;
+		camera.orthographicSize = 480f;
+		camera.transform.position = new Vector3(0f, 0f, -15f);
+		ngui_facebook dialog = new GameObject("Interface_facebook").AddComponent<ngui_facebook>();
+		PlayerLoop.Run(1f);
+
+		// PlayerData.check_FaceBookApp is false in this build: the gift button of a phone with the app.
+		Ngui_Lib.ChangeWidgetCollider(GameObject.Find("button_spr4"), true);
+		Tap("button_spr4");
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("cursor_left") != null, 5f));
+		Tap("cursor_left");
+
+		FieldInfo page = typeof(ngui_facebook).GetField("select_page_no", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.Equal(0, page.GetValue(dialog));
+	}
 }
