@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Prime31;
 using UnityEngine;
 using Xunit;
 
@@ -15,11 +17,13 @@ public class MenuTests : IDisposable
 		PlayerDataTests.NewSaveFolder("menu-tests");
 		PlayerLoop.Reset();
 		AssetBundleManager.Clear();
+		FacebookAndroid.CloseTestSession();
 	}
 
-	/// <summary>After the stage select: the server stand-in stopped, its bundles and addresses dropped.</summary>
+	/// <summary>After the stage select: the Facebook session closed, the server stand-in stopped, its bundles and addresses dropped.</summary>
 	public void Dispose()
 	{
+		FacebookAndroid.CloseTestSession();
 		if (server != null) {
 			server.Stop();
 			AssetBundleManager.Clear();
@@ -190,6 +194,14 @@ public class MenuTests : IDisposable
 		}
 	}
 
+	/// <summary>The server stand-in on a free port, as the game's server.</summary>
+	void StartServer()
+	{
+		server = new GameServer(GameServer.FreePort());
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+	}
+
 	/// <summary>
 	/// The stage select scene: the picture bundles the loader fetched (from the server stand-in,
 	/// which also answers the scene's Facebook check), the clock Title starts, the NGUI root, panels,
@@ -199,9 +211,9 @@ public class MenuTests : IDisposable
 	/// </summary>
 	void BuildStageSelect()
 	{
-		server = new GameServer(GameServer.FreePort());
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		if (server == null) {
+			StartServer();
+		}
 		Assert.True(ServerTests.LoadBundles(server.Url + "asset/"));
 		MonoSingleton<TimeCtrl>.instance.resetTime();
 
@@ -261,5 +273,44 @@ public class MenuTests : IDisposable
 		Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "ReadyPlay", 3f));
 		Assert.Equal(2, GameManager.GetStageNumber());
 		Assert.Equal(0, data.Get(PlayerData.PARAM.PLAYER_LIFE_NUM));
+	}
+
+	[Fact]
+	public void StageSelectShowsThreeCardsOfFourFriendsWhoScoredOnThePlanetOnceTheEnergyDialogCloses()
+	{
+		PlayerData data = PlayerData.GetInstance();
+		data.Init();
+		data.Set(PlayerData.PARAM.STAGE_1, 2);
+		data.Set(PlayerData.PARAM.PLAYER_LIFE_NUM, 0);
+		StartServer();
+		// Four of Ann's Facebook friends, each with a score on planet 2; Ann logged in as at the title.
+		Dictionary<string, string> friends = new Dictionary<string, string>();
+		data.Set(PlayerData.PlayerDataKind.Now_Stage_NO, 2);
+		for (int i = 1; i <= 4; i++) {
+			data.SetUser(1, "20" + i);
+			Assert.True(ServerTests.Exchange(NetworkUtility.eStub.FB_SET, "10" + i, "1"));
+			Assert.True(ServerTests.Exchange(NetworkUtility.eStub.RESULT_SCORE));
+			friends["10" + i] = "Friend" + i;
+		}
+		data.SetUser(1, "200");
+		FacebookAndroid.OpenTestSession("100", "Ann", friends);
+		Stg2FacebookMan.instance.RequestLogin();
+		Assert.True(PlayerLoop.RunUntil(() => !Stg2FacebookMan.instance.IsWait(), 5f));
+		BuildStageSelect();
+		PlayerLoop.Run(2f);
+
+		Camera planets = GameObject.Find("PlanetCamera").GetComponent<Camera>();
+		TapAt(planets.WorldToScreenPoint(GameObject.Find("Planet_2").transform.position));
+		PlayerLoop.Run(1.5f);
+
+		// The energy dialog opened by the start and closed (as ngui_facebook closes it) gives back the first three cards.
+		Assert.Equal("m_btn_start", TapAt(ScreenOf("m_btn_start")));
+		PlayerLoop.Run(1f);
+		UnityEngine.Object.FindObjectOfType<StageSelect>().SetSnsDialogFlag(false);
+		for (int i = 0; i < 3; i++) {
+			GameObject card = GameObject.Find("profile_name" + i);
+			Assert.True(card.activeSelf);
+			Assert.Equal("Friend" + (i + 1), card.GetComponent<UILabel>().text);
+		}
 	}
 }

@@ -248,6 +248,15 @@ public class ServerTests : IDisposable
 
 		// The first row of the list fetched again after the name is sent, in the player's own colour.
 		Assert.True(PlayerLoop.RunUntil(() => top.text == "[AF8000]ACE[-]", 10f));
+
+		// Back closes the ranking and takes the name's tap area with it.
+		p = GameObject.Find("btn_back_spr").transform.position;
+		Input.mousePosition = new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, 0f);
+		Input.SetMouseButton(0, true);
+		PlayerLoop.Step();
+		Input.SetMouseButton(0, false);
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Interface_ranking") == null, 3f));
+		Assert.Null(GameObject.Find("tap_area_spr"));
 	}
 
 	[Fact]
