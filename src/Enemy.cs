@@ -1556,11 +1556,11 @@ public partial class Enemy : EnemyParameter
         Vector3 dV = targetPosition - refTransform.position;
         float x = dV.x;
         float z = dV.z;
-        float wariai_z = x*x + z*z;
+        float sqrDist = x*x + z*z;
         float touDist = dist;
         // dist is compared against the squared distance. A dist of 3 means a reach radius of about
         // 1.73, and 150 means about 12.2.
-        if(wariai_z <= touDist){
+        if(sqrDist <= touDist){
             isChanged = true;
         }
 
@@ -1659,11 +1659,11 @@ public partial class Enemy : EnemyParameter
         Vector3 dV = refPlayerTransform.position - refTransform.position;
         float x = dV.x;
         float z = dV.z;
-        float wariai_z = x*x + z*z;
+        float sqrDist = x*x + z*z;
         float touDist = attackSealDistance;
         // Squared distance again: 100 means the player is within 10 units. Inside that range a
         // pending shot is dropped and the attack sequence resets.
-        if(wariai_z < touDist){
+        if(sqrDist < touDist){
             return true;
         }
         return false;

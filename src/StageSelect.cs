@@ -1261,13 +1261,13 @@ public class StageSelect : GalaxyBaseScene
 		Vector3 vector2 = origin2 - origin2_1;	
 		
 		Vector3 crossPoint = Vector3.zero;
-		float yogen1 = (origin1 - vector1).y / (origin1 - vector1).x;
-		float yogen2 = (origin2 - vector2).y / (origin2 - vector2).x;
+		float slope1 = (origin1 - vector1).y / (origin1 - vector1).x;
+		float slope2 = (origin2 - vector2).y / (origin2 - vector2).x;
 		
-		// This solves two lines through origin1 and origin2 with slopes yogen1 and yogen2. Equal
+		// This solves two lines through origin1 and origin2 with slopes slope1 and slope2. Equal
 		// slopes divide by zero.
-		crossPoint.x = (yogen1 * origin1.x - yogen2 * origin2.x + origin2.y - origin1.y ) / (yogen1 - yogen2);
-		crossPoint.y = yogen1 * (crossPoint.x - origin1.x) + origin1.y;
+		crossPoint.x = (slope1 * origin1.x - slope2 * origin2.x + origin2.y - origin1.y ) / (slope1 - slope2);
+		crossPoint.y = slope1 * (crossPoint.x - origin1.x) + origin1.y;
 		return crossPoint;
 	}
 

@@ -1288,7 +1288,7 @@ public class ngui_facebook : MonoBehaviour
 	void PleadFB()
 	{
 		int state_10 = 10;
-		int state_14 = 20;
+		int state_20 = 20;
 		switch( sns_seq )
 		{
 		case 0:
@@ -1306,7 +1306,7 @@ public class ngui_facebook : MonoBehaviour
 				}
 				else
 				{
-					sns_seq = state_14;
+					sns_seq = state_20;
 				}
 			}
 
@@ -1416,7 +1416,7 @@ public class ngui_facebook : MonoBehaviour
 				else
 				{
 					// NGの時何かしら問題あり
-					sns_seq = state_14;
+					sns_seq = state_20;
 				}
 			}
 
