@@ -149,12 +149,12 @@ public class Pause : MonoBehaviour
 		Debug.Log( "RESULT " + tmp );
 				
 			if( tmp == 1 ){	// はい
-				int reta = PlayerData.GetInstance().Get( (int)PlayerData.PARAM.ENERGY );
-				reta--;
-				if( reta <= 0 ){
-					reta = 0;
+				int energy = PlayerData.GetInstance().Get( (int)PlayerData.PARAM.ENERGY );
+				energy--;
+				if( energy <= 0 ){
+					energy = 0;
 				}
-				PlayerData.GetInstance().Set( (int)PlayerData.PARAM.ENERGY,reta );
+				PlayerData.GetInstance().Set( (int)PlayerData.PARAM.ENERGY,energy );
 				MySound.Play( MySound.SOUND_LIST.SE_DECIDE,MySound.SOUND_MENU.ONCE );
 				GameManager.ChangeScene( "ReadyPlay" );
 				GameManager.SetRestartFlag();

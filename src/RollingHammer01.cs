@@ -62,12 +62,12 @@ public class RollingHammer01 : AttackBase
 			
 			rollingHammerObject[j].transform.parent = refTransform;
 			
-			RollingHammer02 roast = (RollingHammer02)rollingHammerObject[j].GetComponent( "RollingHammer02" );
+			RollingHammer02 hammer = (RollingHammer02)rollingHammerObject[j].GetComponent( "RollingHammer02" );
 			// Even spacing; with 4 hammers the angles are 0, pi/2, pi and 3pi/2, the last wrapped
 			// to -pi/2.
 			r = ( Mathf.PI*2 ) / num * j;
 			RADREV( ref r );
-			roast.Set( j, attackPoint, r, len );
+			hammer.Set( j, attackPoint, r, len );
 		}
 	}
 	

@@ -84,16 +84,16 @@ public class RollingHammer02 : AttackBase
 			refTransform.position = pos;
 			
 			// Faces the hammer at minus the orbit angle plus 45 degrees, wrapped into -pi to pi.
-			float yyy = ra;
-			yyy += Mathf.PI/4;
-			yyy *= -1;
-			if( yyy > Mathf.PI ) {
-				yyy -= Mathf.PI*2;
-			} else if( yyy < -Mathf.PI ) {
-				yyy += Mathf.PI*2;
+			float face_angle = ra;
+			face_angle += Mathf.PI/4;
+			face_angle *= -1;
+			if( face_angle > Mathf.PI ) {
+				face_angle -= Mathf.PI*2;
+			} else if( face_angle < -Mathf.PI ) {
+				face_angle += Mathf.PI*2;
 			}
 			
-			refTransform.localRotation = Quaternion.Euler( 0, yyy*Mathf.Rad2Deg, 0 );
+			refTransform.localRotation = Quaternion.Euler( 0, face_angle*Mathf.Rad2Deg, 0 );
 			
 			// player data.
 			int p_ew = pl_data.getPlayerEquipWeapon();

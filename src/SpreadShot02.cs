@@ -66,10 +66,10 @@ public class SpreadShot02 : AttackBase
 			Vector3 sca = initScale;
 			// Shrinks to nothing in 0.2 seconds after moyomoyoTime; the collider is turned off
 			// first so a shrinking burst deals no damage.
-			float saa = ( time-moyomoyoTime )/0.2f*initScale.x;
-			sca.x -= saa;
-			sca.y -= saa;
-			sca.z -= saa;
+			float shrink = ( time-moyomoyoTime )/0.2f*initScale.x;
+			sca.x -= shrink;
+			sca.y -= shrink;
+			sca.z -= shrink;
 			GetComponent<Collider>().enabled = false;
 			
 			if( sca.x <= 0 ) {

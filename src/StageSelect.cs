@@ -736,10 +736,10 @@ public class StageSelect : GalaxyBaseScene
 		// Stage 0 starts with the camera at the origin rather than centred on the planet.
 		if( m_select_stage == 0 ){
 			Camera cam = m_Camera_Obj.GetComponent<Camera>();
-			Vector3 cctt = cam.transform.localPosition;
-			cctt = Vector3.zero;
-			cctt.z = m_pinchitap_zoom;
-			cam.transform.localPosition = cctt;
+			Vector3 cam_pos = cam.transform.localPosition;
+			cam_pos = Vector3.zero;
+			cam_pos.z = m_pinchitap_zoom;
+			cam.transform.localPosition = cam_pos;
 
 			w_target_cam_pos = Vector3.zero;
 			w_befor_cam_pos = Vector3.zero;
@@ -1154,18 +1154,18 @@ public class StageSelect : GalaxyBaseScene
 		
 		pos = cam.ScreenToWorldPoint( tv_pos );
 
-		float tk = 0;
+		float dist_sq = 0;
 		m_result_string = string.Empty;
-		Vector3 qq;
+		Vector3 planet_pos;
 
 		for (int n = 0; n < STAGE_AREA_MAX; n++) {
-			qq = m_planet_pos[n];
+			planet_pos = m_planet_pos[n];
 			// A planet is hit when dx² + dy²/2 < 0.5 in world units. The y term is halved, so the
 			// hit area is taller than it is wide. For example, dx = 0.7 only just misses, while dy
 			// = 0.99 with dx = 0 still hits. The first match in index order wins.
-			tk = (qq.x - pos.x) * (qq.x - pos.x) + (qq.y - pos.y) * (qq.y - pos.y) / 2;
+			dist_sq = (planet_pos.x - pos.x) * (planet_pos.x - pos.x) + (planet_pos.y - pos.y) * (planet_pos.y - pos.y) / 2;
 
-			if (tk < 0.5f) {
+			if (dist_sq < 0.5f) {
 				m_result_string = planet_spr[n].name;
 				hit_flg = true;
 				break;
@@ -2211,22 +2211,22 @@ public class StageSelect : GalaxyBaseScene
 		}
 
 
-		MeshRenderer msd;
+		MeshRenderer planet_renderer;
 		Texture temp_texture = Ngui_Lib.Set_AB_PlanetPlate( "Planet_" + no );
 		Texture temp_texture2 = Ngui_Lib.Set_AB_PlanetPlate( "Planet_close" );
 
 
 		for (temp_i=0; temp_i < STAGE_AREA_MAX; temp_i++) {
 
-			msd =(MeshRenderer)planet_spr[temp_i].GetComponent<MeshRenderer>();
+			planet_renderer =(MeshRenderer)planet_spr[temp_i].GetComponent<MeshRenderer>();
 
 			// Planets up to the best stage of this rank get the rank's open texture. The rest get
 			// the closed texture.
 			if (temp_i <= top_stage) {
-				msd.material.mainTexture = temp_texture;
+				planet_renderer.material.mainTexture = temp_texture;
 			} else {
 
-				msd.material.mainTexture = temp_texture2;
+				planet_renderer.material.mainTexture = temp_texture2;
 			}
 
 		}
@@ -2293,8 +2293,8 @@ public class StageSelect : GalaxyBaseScene
 				if (hosei == null) {
 					Save_Param ();
 					// Prefab読み込み
-					GameObject hogehoge = (GameObject)Instantiate (Resources.Load ("material/prefab/Interface_Shop_prefab"));
-					shop_script = (ngui_shop)hogehoge.GetComponent ("ngui_shop");
+					GameObject shop_obj = (GameObject)Instantiate (Resources.Load ("material/prefab/Interface_Shop_prefab"));
+					shop_script = (ngui_shop)shop_obj.GetComponent ("ngui_shop");
 					flg_wakeup_prefab = true;
 					
 					// 決定音
@@ -2736,9 +2736,9 @@ public class StageSelect : GalaxyBaseScene
 				www_stage_flag = false;
 
 				// 登録失敗の場合、ログアウト（メールアドレス＋パスワード認証状態に戻す）する
-				string[] temp_28 = {string.Empty, "0"};
+				string[] fb_set_param = {string.Empty, "0"};
 				
-				NetworkUtility.instance.WwwRequest( NetworkUtility.eStub.FB_SET, temp_28 );
+				NetworkUtility.instance.WwwRequest( NetworkUtility.eStub.FB_SET, fb_set_param );
 				
 				www_fb_set_seq ++;
 			}

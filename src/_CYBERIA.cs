@@ -292,14 +292,14 @@ public class _CYBERIA : MonoBehaviour {
 	
 	//boss move region check
 	public static bool BossMsnsger_bossShotCheck (GameObject _bossObj){
-		Vector3		romePos	= _bossObj.transform.position;
+		Vector3		bossPos	= _bossObj.transform.position;
 
 		if( instance == null ) {
 			return true;
 		}
 
 		if( instance.bossCamera != null ) {
-			Vector3		viewPos	= instance.bossCamera.WorldToViewportPoint( romePos );
+			Vector3		viewPos	= instance.bossCamera.WorldToViewportPoint( bossPos );
 			if( viewPos.x < 0.15f || viewPos.x > 0.85f ) {
 				return false;
 			}

@@ -1681,13 +1681,13 @@ public class ngui_facebook : MonoBehaviour
 				texture.wrapMode = TextureWrapMode.Clamp;
 				
 				// 名前
-				string nyme = user_data.GetUserName( table[index] );
+				string user_name = user_data.GetUserName( table[index] );
 
 
 				friend_plate_spr[i].SetActiveRecursively(true);
 
 				Ngui_Lib.change_texture( profile_atlas[i], texture );
-				Ngui_Lib.setText( profile_name[i], nyme );
+				Ngui_Lib.setText( profile_name[i], user_name );
 
 				friend_plate_spr[i].SetActiveRecursively(true);
 				profile_pic[i].SetActiveRecursively(true);
@@ -1740,10 +1740,10 @@ public class ngui_facebook : MonoBehaviour
 		for ( int i = 0; i < MAX_FIELD_NUM; i++ )
 		{
 			Texture texture = (UnityEngine.Texture)Resources.Load( "material/facebook_profilepic/facebook_profile"+(i+1) );
-			string nyme = "テストの名前"+"０"+i;
+			string user_name = "テストの名前"+"０"+i;
 			
 			Ngui_Lib.change_texture( profile_atlas[i], texture );
-			Ngui_Lib.setText( profile_name[i], nyme );
+			Ngui_Lib.setText( profile_name[i], user_name );
 
 			friend_plate_spr[i].SetActiveRecursively(true);
 			profile_pic[i].SetActiveRecursively(true);

@@ -44,10 +44,10 @@ public class ngui_logo : MonoBehaviour {
 		obj.AddComponent<UISprite>();
 		obj.transform.parent = GameObject.Find("Panel").transform;
         obj.layer = LayerMask.NameToLayer("GUI");
-		UISprite kkk = (UISprite)obj.GetComponent("UISprite");
-		kkk.atlas = m_atlas;
-		kkk.spriteName = spr_name;
-		kkk.depth = depth;
+		UISprite sprite = (UISprite)obj.GetComponent("UISprite");
+		sprite.atlas = m_atlas;
+		sprite.spriteName = spr_name;
+		sprite.depth = depth;
 		obj.transform.position = new Vector3(0,0,0);
 		float h = m_atlas.GetSprite(spr_name).outer.height;
 		float w = m_atlas.GetSprite(spr_name).outer.width;

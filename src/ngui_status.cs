@@ -1029,15 +1029,15 @@ static Vector3 touch_pos;		//タップ座標格納域
 		{
 			if(Ngui_Lib.HitRayAndObject("Camera"))
 			{
-				string strets = Ngui_Lib.HitRayAndObject_Result();
+				string hit_name = Ngui_Lib.HitRayAndObject_Result();
 
-				if (strets == "back_button_spr")
+				if (hit_name == "back_button_spr")
 				{
 					config_return_title = true;
 					return;
 				}
 
-				if (strets == "shop_spr")
+				if (hit_name == "shop_spr")
 				{
 					// Opens the shop as a separate prefab. The back button collider is disabled so
 					// it cannot be hit until GameManager reports that the dialog has closed.
