@@ -685,14 +685,13 @@ void Update () {
 
   GameObject[] choicePartsByRandom(Transform parent)
   {
-    Dictionary<string, GameObject[]>[][] test = {
+    Dictionary<string, GameObject[]>[][] partGroups = {
       new Dictionary<string, GameObject[]>[]{bases,hubs,frames,wings,ends}
     };
     
-    Dictionary<string, GameObject[]>[] tes2 = test[0];
-    Dictionary<string, GameObject[]>[] tes4 = tes2;
+    Dictionary<string, GameObject[]>[] groups = partGroups[0];
     
-    Dictionary<string, GameObject[]> objDict = tes4[Random.Range(0, tes4.Length)];
+    Dictionary<string, GameObject[]> objDict = groups[Random.Range(0, groups.Length)];
  
     List<string> list = new List<string>();
     list.AddRange(objDict.Keys);

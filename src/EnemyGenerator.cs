@@ -183,7 +183,7 @@ public class EnemyGenerator : MonoBehaviour
         return pattern_table[index];
     }
     /// <summary>
-    /// Builds one table row per entry of testtable, which has 8 entries, so tableMax is 8. The last
+    /// Builds one table row per entry of generateparam, which has 8 entries, so tableMax is 8. The last
     /// row (TYPE_E, boss) is spawned only in state 1.
     /// </summary>
     protected virtual void EachAwake()
@@ -209,7 +209,7 @@ public class EnemyGenerator : MonoBehaviour
         enemyNumInGroup = -1;
 
         stageNumber = GameManager.GetStageNumber();
-        int[] testtable = new int[]
+        int[] generateparam = new int[]
         {
             (int)ENEMY_TYPE.TYPE_B,
             (int)ENEMY_TYPE.TYPE_C,
@@ -220,7 +220,6 @@ public class EnemyGenerator : MonoBehaviour
             (int)ENEMY_TYPE.TYPE_C,
             (int)ENEMY_TYPE.TYPE_E,
         };
-        int[] generateparam = testtable;
 
         int ghost_cnt = 10;
         int ghost_hp = 2;

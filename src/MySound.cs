@@ -793,8 +793,7 @@ public class MySound : MonoBehaviour
     public static void PlayBgm_RandomPlay()
     {
         // bgm_no must be 0–9. A value set elsewhere outside that range throws.
-        int crr = PlayerData.bgm_no;
-        MySound.Play(bgm_list[crr], MySound.SOUND_MENU.LOOP);
+        MySound.Play(bgm_list[PlayerData.bgm_no], MySound.SOUND_MENU.LOOP);
 
         Debug.Log("PLAY BGM");
     }

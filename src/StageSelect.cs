@@ -1608,8 +1608,7 @@ public class StageSelect : GalaxyBaseScene
 		}
 		if( touch_state == 1 ) {
 
-			Vector3 vvv = Vector3.zero;
-			float target_distance = Vector3.Distance( v, vvv );
+			float target_distance = Vector3.Distance( v, Vector3.zero );
 
 			float distance = Vector3.Distance(move_pos, befor_move_pos );
 			Vector3 tp = v;

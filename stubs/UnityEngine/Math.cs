@@ -638,8 +638,7 @@ namespace UnityEngine
 		/// <summary>Random float between min and max, both included.</summary>
 		public static float Range(float min, float max)
 		{
-			float t = value;
-			return min + (max - min) * t;
+			return min + (max - min) * value;
 		}
 
 		/// <summary>Random int from min up to but not including max; min when they are equal.
