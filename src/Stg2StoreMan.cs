@@ -190,7 +190,7 @@ public class Stg2StoreMan : MonoSingleton<Stg2StoreMan> {
 					{
 						IABManager.instance.GetQueryInventory( ref m_PurchaseList, ref m_SkuInfoList);
 
-						//#2668 [緊急]インターネットの繋がっていない状態から復帰した際の購入処理について
+						//[緊急]インターネットの繋がっていない状態から復帰した際の購入処理について
 						//クエリの後で行うべき処理が行われていないので、修正する
 						//購入、consumeの前にクエリが要求されていた場合、クエリが成功した後で行う処理を実行
 						if(m_SelectStoreSeq == eStoreSequence.QUERY) {
