@@ -174,7 +174,7 @@ public class PlayerData
 		weapon_dropbox		= new int[ DROPBOX_MAX ];
 
 		slot[ 42 ]	= 5 | CONFIG_VIBRATION_MASK | CONFIG_POPUP_MASK;
-		slot[ 46 ]	= ENERGY_MAX;
+		slot[ PARAM.ENERGY ]	= ENERGY_MAX;
 		slot[ 113 ]	= -1;
 		for( int i = 0; i < STAGE_MAX; i++ ){
 			stage_time[ i ] = BEST_TIME_NONE;
