@@ -231,7 +231,7 @@ public class GameManager : MonoBehaviour
 		GameManager.isRestart = false;
 		playCount=1;
 
-		int num_life= 5 + PlayerData.GetInstance().Get(50);
+		int num_life= PLAYER_LIFE_INIT + PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP);
 		playerLife=new int[3];
 		playerLife[0] = num_life;
 		playerLifeInit=new int[3];
@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour
 
 	public static void SetPlayerLife()
 	{
-		int num_life= 5 + PlayerData.GetInstance().Get(50);
+		int num_life= PLAYER_LIFE_INIT + PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP);
 
 		if(GameManager.playerLife==null){
 			GameManager.playerLife = new int[3];
@@ -297,7 +297,7 @@ public class GameManager : MonoBehaviour
 
 // The shield maximum is 5 plus the stored bonus value, and the same formula is repeated wherever
 // lives are capped.
-int num_life= 5 + PlayerData.GetInstance().Get(50);
+int num_life= PLAYER_LIFE_INIT + PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP);
 
 		// Arrays are only created when TitleInit or SetPlayerLife has not run, so a direct start
 		// into play still works.
@@ -485,7 +485,7 @@ int num_life= 5 + PlayerData.GetInstance().Get(50);
 		{
 			GameManager.playerLife[type] += life;
 
-int num_life= 5 + PlayerData.GetInstance().Get(50);
+int num_life= PLAYER_LIFE_INIT + PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP);
 
 			// Healing is capped at 5 plus the stored bonus value, for example 5 + 2 = 7.
 			if (GameManager.playerLife[type] > num_life)

@@ -881,7 +881,7 @@ public partial class PlayerController : MonoBehaviour
 		//ライフ0の場合は復活
 		if(GameManager.GetPlayerLife(option) <= 0){
 			// A revived ship gets 5 lives plus the LIFE_UP bonus.
-			GameManager.AddPlayerLife(option, (5+PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP)));
+			GameManager.AddPlayerLife(option, (GameManager.PLAYER_LIFE_INIT+PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP)));
 		} 
 		
 		//移動
@@ -892,7 +892,7 @@ public partial class PlayerController : MonoBehaviour
 	public virtual void Continue()
 	{
 		mainObject = ship[0].GetChildType();
-		GameManager.AddPlayerLife(ship[0].GetChildType(), (5 + PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP)));
+		GameManager.AddPlayerLife(ship[0].GetChildType(), (GameManager.PLAYER_LIFE_INIT + PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP)));
 		childObject[mainObject].SetActiveRecursively(true);
 		for(int i = 0;i < SHIP_NUM_MAX;++i){
 			ship[i].SetAttackFlag(true);

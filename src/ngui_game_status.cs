@@ -382,7 +382,7 @@ public class ngui_game_status : MonoBehaviour
         }
 
         // The shield maximum is 5 plus the stored count. A stored value of 3 shows as "0" and "8".
-        scroll = 5 + PlayerData.GetInstance().Get(50);
+        scroll = GameManager.PLAYER_LIFE_INIT + PlayerData.GetInstance().Get((int)PlayerData.TYPE.LIFE_UP);
         if (scroll >= 99)
         {
             scroll = 99;

@@ -794,7 +794,7 @@ public class ngui_interface : MonoBehaviour {
 			gauge_b_spr.SetActiveRecursively(true);
 			obj = gauge_b_spr;
 			
-			int Gage_Normal = 5 + PlayerData.GetInstance().Get( 50 );
+			int Gage_Normal = GameManager.PLAYER_LIFE_INIT + PlayerData.GetInstance().Get( (int)PlayerData.TYPE.LIFE_UP );
 			
 			size = ((float)(num)/Gage_Normal)*SCREEN_WIDTH;
 			obj.transform.localScale = new Vector3(size,SCREEN_HEIGHT,0.0f);
