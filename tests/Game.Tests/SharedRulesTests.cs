@@ -1,7 +1,7 @@
-// Rules of the first src files in the build that later jobs rest on: screen edges and table trig
-// (MyMath), request payload decoding (FacebookJsonCodec, FacebookParamMan), server JSON checks
-// (JsonChecker), the bundle registry and its cache (AssetBundleManager), triangle hits (Line), boss
-// weapon bands (BossCustomizeTable) and effects that remove themselves.
+// Rules that the jobs rest on: screen edges and table trig (MyMath), request payload decoding
+// (FacebookJsonCodec, FacebookParamMan), server JSON checks (JsonChecker), the bundle registry and
+// its cache (AssetBundleManager), triangle hits (Line), boss weapon bands (BossCustomizeTable) and
+// effects that remove themselves.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,18 +14,18 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-public class FirstFilesTests
+public class SharedRulesTests
 {
 	public class Host : MonoBehaviour { }
 
-	static FirstFilesTests()
+	static SharedRulesTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "firstfiles-tests-" + Environment.ProcessId);
+		string dir = Path.Combine(Path.GetTempPath(), "sharedrules-tests-" + Environment.ProcessId);
 		Directory.CreateDirectory(dir);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 	}
 
-	public FirstFilesTests() { PlayerLoop.Reset(); }
+	public SharedRulesTests() { PlayerLoop.Reset(); }
 
 	[Fact]
 	public void MyMathScreenEdgesAreTheCameraViewOnTheGroundWithTheBottomStripLeftOut()
@@ -128,7 +128,7 @@ public class FirstFilesTests
 	public void AssetBundleManagerRegistersADownloadAndLoadsItAgainFromTheCacheAfterUnload()
 	{
 		using (BundleServer server = new BundleServer()) {
-			string key = "first_files_bundle_" + server.Port;
+			string key = "shared_rules_bundle_" + server.Port;
 			Drive(AssetBundleManager.DownLoadAndCache(server.Url + "bundle", 3, 0, key));
 
 			Assert.NotNull(AssetBundleManager.Get(key));
@@ -167,7 +167,7 @@ public class FirstFilesTests
 	public void AssetBundleManagerLoadsABundleWhoseCrcFileIsMissingAndStoresNoCrc()
 	{
 		using (BundleServer server = new BundleServer()) {
-			string key = "first_files_nocrc_" + server.Port;
+			string key = "shared_rules_nocrc_" + server.Port;
 			Drive(AssetBundleManager.DownLoadAndCache(server.Url + "nocrc", 1, 0, key));
 
 			Assert.NotNull(AssetBundleManager.Get(key));
