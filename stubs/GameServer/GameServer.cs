@@ -1,9 +1,8 @@
 // Stand-in for the game's server: the ggeservlet/* API, the .php endpoints beside it and the
 // asset-bundle host. A plain HTTP server on 127.0.0.1 (HttpListener) that keeps users, their
 // name, Facebook id, prizes and presents, and the results sent, in memory, and answers with the
-// fields the game's Www* classes read (../../../shared/gaps/server.md), computed from what was
-// sent. Lists are null when empty. The Authorization header is not checked. Asset bundles are
-// served as blank files under "asset/".
+// fields the game's Www* classes read, computed from what was sent. Lists are null when empty.
+// The Authorization header is not checked. Asset bundles are served as blank files under "asset/".
 using System;
 using System.Collections.Generic;
 using System.Globalization;
