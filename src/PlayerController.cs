@@ -623,10 +623,10 @@ public partial class PlayerController : MonoBehaviour
 		}
 		// Ship form rolls twice as hard as robo form. Example: move.x = 0.5 in ship form gives a
 		// target of -0.5 * 100 = -50 degrees.
-		float pormAngleZ = -move.x * (rollRatio*state_angle_rate);
+		float targetAngleZ = -move.x * (rollRatio*state_angle_rate);
 		// The roll eases 1/10 of the way toward its target each frame and snaps to 0 inside ±0.1
 		// degrees, so it settles instead of drifting forever.
-		angleZ += (pormAngleZ - angleZ) / 10.0f;
+		angleZ += (targetAngleZ - angleZ) / 10.0f;
 		if(-0.1f < angleZ && angleZ < 0.1f){
 			angleZ = 0.0f;
 
@@ -1188,8 +1188,8 @@ public partial class PlayerController : MonoBehaviour
 			}
 		}
 		//傾き
-		float pormAngleZ = 0;
-		angleZ += (pormAngleZ - angleZ) / 10.0f;
+		float targetAngleZ = 0;
+		angleZ += (targetAngleZ - angleZ) / 10.0f;
 		if(-0.1f < angleZ && angleZ < 0.1f){
 			angleZ = 0.0f;
 		}
@@ -1470,9 +1470,9 @@ public partial class PlayerController : MonoBehaviour
 	public void ResetRoll()
 	{
 		//傾き
-		float pormAngleZ = 0.0f;
+		float targetAngleZ = 0.0f;
 		// Eases back at 1/60 per call, which is slower than the 1/10 used in normal flight.
-		angleZ += (pormAngleZ - angleZ) / 60.0f;
+		angleZ += (targetAngleZ - angleZ) / 60.0f;
 		if(-0.1f < angleZ && angleZ < 0.1f){
 			angleZ = 0.0f;
 		}
