@@ -83,7 +83,7 @@ public class InGameTests
 	}
 
 	// One tap on the named button, through the UI camera.
-	static void Tap(string button)
+	internal static void Tap(string button)
 	{
 		GameObject obj = GameObject.Find(button);
 		Camera camera = GameObject.Find("Camera").GetComponent<Camera>();

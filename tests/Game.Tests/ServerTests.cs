@@ -240,21 +240,13 @@ public class ServerTests : IDisposable
 		UILabel top = GameObject.Find("dialog_name1").GetComponent<UILabel>();
 
 		TouchScreenKeyboard.SetTypedText("ACE");
-		Vector3 p = GameObject.Find("tap_area_spr").transform.position;
-		Input.mousePosition = new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, 0f);
-		Input.SetMouseButton(0, true);
-		PlayerLoop.Step();
-		Input.SetMouseButton(0, false);
+		InGameTests.Tap("tap_area_spr");
 
 		// The first row of the list fetched again after the name is sent, in the player's own colour.
 		Assert.True(PlayerLoop.RunUntil(() => top.text == "[AF8000]ACE[-]", 10f));
 
 		// Back closes the ranking and takes the name's tap area with it.
-		p = GameObject.Find("btn_back_spr").transform.position;
-		Input.mousePosition = new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, 0f);
-		Input.SetMouseButton(0, true);
-		PlayerLoop.Step();
-		Input.SetMouseButton(0, false);
+		InGameTests.Tap("btn_back_spr");
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Interface_ranking") == null, 3f));
 		Assert.Null(GameObject.Find("tap_area_spr"));
 	}

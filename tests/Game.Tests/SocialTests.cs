@@ -115,17 +115,6 @@ public class SocialTests
 		Assert.False(sns.CanPostNextMessage(SNSManager.SelectPlatform.Facebook));
 	}
 
-	// One tap on the named part of the energy dialog, through its UI camera.
-	static void Tap(string name)
-	{
-		Camera camera = GameObject.Find("Camera").GetComponent<Camera>();
-		Input.mousePosition = camera.WorldToScreenPoint(GameObject.Find(name).transform.position);
-		Input.SetMouseButton(0, true);
-		PlayerLoop.Step();
-		Input.SetMouseButton(0, false);
-		PlayerLoop.Run(0.5f);
-	}
-
 	[Fact]
 	public void TheGiftScreenWithoutFriendsStaysOnItsFirstPageWhenPagedLeft()
 	{
@@ -146,9 +135,9 @@ public class SocialTests
 
 		// PlayerData.check_FaceBookApp is false in this build: the gift button of a phone with the app.
 		Ngui_Lib.ChangeWidgetCollider(GameObject.Find("button_spr4"), true);
-		Tap("button_spr4");
+		InGameTests.Tap("button_spr4");
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("cursor_left") != null, 5f));
-		Tap("cursor_left");
+		InGameTests.Tap("cursor_left");
 
 		FieldInfo page = typeof(ngui_facebook).GetField("select_page_no", BindingFlags.Instance | BindingFlags.NonPublic);
 		Assert.Equal(0, page.GetValue(dialog));
