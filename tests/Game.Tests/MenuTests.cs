@@ -36,17 +36,12 @@ public class MenuTests : IDisposable
 	static void BuildMenuPanels()
 	{
 		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-		new GameObject("Interface");
-		new GameObject("Panel");
+		ServerTests.NguiRoot(-5f);
 		new GameObject("ScrollPanel").AddComponent<UIPanel>();
 		string[] corners = { "Panel_TL", "Panel_TR", "Panel_BL", "Panel_BR" };
 		for (int i = 0; i < corners.Length; i++) {
 			new GameObject(corners[i]).transform.position = new Vector3(i % 2 == 0 ? -320f : 320f, i < 2 ? 480f : -480f, 0f);
 		}
-		Camera cam = new GameObject("Camera").AddComponent<Camera>();
-		cam.orthographic = true;
-		cam.orthographicSize = 480f;
-		cam.transform.position = new Vector3(0f, 0f, -5f);
 	}
 
 	/// <summary>The title scene's panels and camera, then the menu.</summary>

@@ -222,6 +222,17 @@ public class ServerTests : IDisposable
 		Assert.Equal("ACE", WwwRankingData.instance.GetMyRank_RegistName());
 	}
 
+	/// <summary>An NGUI root, panel and orthographic camera at the given z (screen 640x960, one unit a pixel).</summary>
+	internal static void NguiRoot(float cameraZ)
+	{
+		new GameObject("Interface");
+		new GameObject("Panel");
+		Camera cam = new GameObject("Camera").AddComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = 480f;
+		cam.transform.position = new Vector3(0f, 0f, cameraZ);
+	}
+
 	[Fact]
 	public void NameTypedInTheRankingComesBackInItsList()
 	{
@@ -229,12 +240,7 @@ public class ServerTests : IDisposable
 		Assert.True(Exchange(NetworkUtility.eStub.RESULT_SCORE));
 		// The title scene's background, NGUI root, panel and camera (screen 640x960, one unit a pixel), then the ranking over them.
 		new GameObject("Plane").AddComponent<MeshRenderer>();
-		new GameObject("Interface");
-		new GameObject("Panel");
-		Camera cam = new GameObject("Camera").AddComponent<Camera>();
-		cam.orthographic = true;
-		cam.orthographicSize = 480f;
-		cam.transform.position = new Vector3(0f, 0f, -5f);
+		NguiRoot(-5f);
 		new GameObject("Interface_ranking").AddComponent<ngui_ranking>();
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("dialog_name1") != null, 10f));
 		UILabel top = GameObject.Find("dialog_name1").GetComponent<UILabel>();

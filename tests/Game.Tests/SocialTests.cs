@@ -124,12 +124,7 @@ public class SocialTests
 		Assert.True(Finish(fb));
 
 		// The energy dialog over the stage select's NGUI root (Interface, Panel, Camera).
-		new GameObject("Interface");
-		new GameObject("Panel");
-		Camera camera = new GameObject("Camera").AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 480f;
-		camera.transform.position = new Vector3(0f, 0f, -15f);
+		ServerTests.NguiRoot(-15f);
 		ngui_facebook dialog = new GameObject("Interface_facebook").AddComponent<ngui_facebook>();
 		PlayerLoop.Run(1f);
 
