@@ -75,8 +75,7 @@ public class Enemy_Compliance_Group_02: Enemy_Compliance_Group_Base {
 													{ 13, 14 }
 												};
 
-		// The int overload of Random.Range excludes its max, so only rows 0 to 4 can be picked.
-		int	ghost_pattern_num	= Random.Range( 0, 5 );
+		int	ghost_pattern_num	= Random.Range( 0, 6 );
 
 		int ghost_id;
 
