@@ -270,9 +270,7 @@ public class EnemyGenerator : MonoBehaviour
                 case (int)ENEMY_TYPE.TYPE_C:
                     {
 
-                        // The two branches differ only in the unused base count (25 against 40)
-                        // and in model index. After the mid-boss row, the model index is not set
-                        // and stays 0.
+                        // The two branches differ only in the unused base count (25 against 40).
                         if (!SetBossMiddleFlg)
                         {
                             enemyTable[i][(int)CREATE_PARAM.STAGE_NO] = stageNumber;
@@ -305,6 +303,7 @@ public class EnemyGenerator : MonoBehaviour
                             enemyTable[i][(int)CREATE_PARAM.STAGE_NO] = stageNumber;
                             enemyTable[i][(int)CREATE_PARAM.KIND] = (int)ENEMY_KIND.STG_1_ZAKO;
                             enemyTable[i][(int)CREATE_PARAM.COUNT] = 40;
+                            enemyTable[i][(int)CREATE_PARAM.MODEL_INDEX] = Random.Range(0, 11);
                             enemyTable[i][(int)CREATE_PARAM.PATTERN_INDEX] = getEnemyPattern();
 
                             if (stageNumber < 50)

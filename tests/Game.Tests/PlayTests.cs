@@ -133,7 +133,7 @@ public class PlayTests
 		oldBoss.AddComponent<EnemyBoss>();
 		GameObject[] models = new GameObject[25];
 		models[(int)EnemyGenerator.ENEMY_TYPE.OLD_BOSS_1 + 2] = oldBoss;
-		Random.seed = 18;	// the generator's 1-in-16 roll for the surprise boss comes up
+		Random.seed = 43;	// the generator's 1-in-16 roll for the surprise boss comes up
 		SceneGenerator(models);
 
 		Assert.True(PlayerLoop.RunUntil(() => GameManager.Get_OldBossObject() != null, 2f));
