@@ -127,7 +127,7 @@ public class Weapon_Chain_mine : AttackBase {
 			eff.SetPos( refTransform.position );
 			
 			// The enemy is hit directly, and then the area blast below also damages everything
-			// within 4 units.
+			// within 10 units.
 			other.gameObject.SendMessage("AddDamage", attackPoint);
 
 			// 範囲爆弾

@@ -55,9 +55,7 @@ public class Weapon_Flash_DeadArea : AttackBase {
 			obj_pos.y = 0f;
 
 			float len = Vector3.Distance( pos, obj_pos );
-			// Enemy damage uses a fixed 4 units; ref_dist only applies to clearing enemy bullets
-			// below.
-			if( len < 4f ){
+			if( len < ref_dist ){
 				// 攻撃できない敵で、殲滅していない敵(殲滅漏れトラブル回避)はダメージを与える
 				if( obj_list[i] != null ){
 					obj_list[i].gameObject.SendMessage( "AddDamage", damage );
