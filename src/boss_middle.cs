@@ -219,8 +219,7 @@ public class boss_middle : Enemy
 		}
 		real_angle.y += 180.0f;
 
-		// real_angle.z feeds both the x and z Euler components.
-		transform.rotation = Quaternion.Euler(real_angle.z, real_angle.y , real_angle.z);
+		transform.rotation = Quaternion.Euler(real_angle.x, real_angle.y , real_angle.z);
 
 		// Stored so the next frame can derive the movement direction from the position change.
 		befor_pos = transform.position;
