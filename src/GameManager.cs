@@ -1612,12 +1612,11 @@ Debug.Log("----- Save sGameLevel "+GameManager.sGameLevel);
 	 */
 	public static void Set_Viberate( float time )
 	{
-		// Vibration only starts when the configuration bit is set. The duration is always 0.10
-		// seconds.
+		// Vibration only starts when the configuration bit is set.
 		PlayerData pl_data = PlayerData.GetInstance ();
 		int otherFlag = pl_data.Get (42);
 		if ((otherFlag & PlayerData.CONFIG_VIBRATION_MASK) != 0) {
-			vibration_time = 0.10f;
+			vibration_time = time;
 			vibration_flg = true;
 		}
 	}
