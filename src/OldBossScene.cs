@@ -212,6 +212,9 @@ public class OldBossScene : MonoBehaviour {
 	** 更新.
 	**************************************************/
 	void Update () {
+		if(!updateFlag) {
+			return;
+		}
 		if(state < 50) {
 			// Until the battle starts, Update does nothing while the boss object does not exist
 			// yet. Its authored scale is saved once as the target for the grow-in in case 4.
