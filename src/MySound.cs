@@ -244,14 +244,12 @@ public class MySound : MonoBehaviour
 
         float delta = Time.deltaTime;
 
-        // Only timers from SE_EXPLOSION_ZAKO through SE_PLAYER_DAMAGE count down. Others never
-        // leave zero, so they never lock.
-        for (int i = (int)SOUND_LIST.SE_EXPLOSION_ZAKO ; i <= (int)SOUND_LIST.SE_PLAYER_DAMAGE; i++ ) {
+        // Only timers from SE_EXPLOSION_ZAKO through SE_HIT_LAUNCHAR, the range Play locks,
+        // count down. Others never leave zero, so they never lock.
+        for (int i = (int)SOUND_LIST.SE_EXPLOSION_ZAKO ; i <= (int)SOUND_LIST.SE_HIT_LAUNCHAR; i++ ) {
             MySound.rockTimes[i] -= delta;
         }
 
-        // SE_BOSS_HIT also falls inside the range above. While it is positive it drops by two
-        // deltas per frame, so its 0.1 s lock ends in about 0.05 s.
         if ( MySound.rockTimes[(int)SOUND_LIST.SE_BOSS_HIT] > 0 )
         {
             MySound.rockTimes[(int)SOUND_LIST.SE_BOSS_HIT] -= delta;
