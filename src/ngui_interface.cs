@@ -1378,8 +1378,7 @@ public class ngui_interface : MonoBehaviour {
 		button_comb_spr.transform.localPosition = vec;
 		
 		vec = button_pause_spr.transform.localPosition;
-		// The pause button gets the same x on either side, unlike the others which mirror.
-		vec.x = 45;
+		vec.x = pos_flg ? -45 : 45;
 		button_pause_spr.transform.localPosition = vec;
 	
 		vec = button_bom_spr.transform.localPosition;
