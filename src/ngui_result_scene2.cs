@@ -1174,10 +1174,8 @@ Debug.Log("button_down_cnt "+grap_drop_box_no+select_item_reverse_mode );
 				weapon_scroll_x = 0;
 				weapon_scroll_flg = false;
 				page_change_flg = true;
-				// For a left scroll, Set_SkillParam runs while page_no is still 1, so the
-				// equip-page check here is made against the page being left.
-				Set_SkillParam(0);
 				page_no = 0;
+				Set_SkillParam(0);
 				Reset_Icon();
 				delay = 0;
 			}
