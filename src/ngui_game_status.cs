@@ -435,7 +435,7 @@ public class ngui_game_status : MonoBehaviour
             }
         }
 
-        // blade_icon_spr is not toggled here.
+        blade_icon_spr.SetActiveRecursively(flg);
         blade_level_spr.SetActiveRecursively(flg);
 
         for (int i = 0; i < 5; i++)
