@@ -3360,6 +3360,7 @@ public class StageSelect : GalaxyBaseScene
 				request_seq = 0;
 				MailIcon_spr.SetActiveRecursively(false);
 				www_user_request = false;
+				www_user_request_seq = 0;
 				www_user_check_timer = 0;
 			}
 			break;
