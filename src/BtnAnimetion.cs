@@ -183,8 +183,8 @@ public class BtnAnimetion : MonoBehaviour {
 		if ( anim_timer > 0.75f ) {
 
 			anim_counter++;
-			// The counter wraps after 6, so it takes 0..6 and column 7 of a row is never shown.
-			if ( anim_counter > 6 ) {
+			// The counter wraps after 7, so it takes all eight columns 0..7 of a row.
+			if ( anim_counter > 7 ) {
 				anim_counter = 0;
 				anim_pattern++;
 				if ( anim_pattern > 2 ) {
