@@ -46,9 +46,9 @@ public class ExpItem : MonoBehaviour {
 		m_side_vec = Random.Range( -0.1f, 0.1f );
 		
 		mesh = this.gameObject.GetComponent<MeshRenderer>();
-		// Random start frame so orbs spawned together do not animate in step. Range is 0..14 here,
-		// and the counter later wraps at 16.
-		anim_counter = Random.Range(0,15);
+		// Random start frame so orbs spawned together do not animate in step. Range is 0..15, as
+		// the counter later wraps at 16.
+		anim_counter = Random.Range(0,16);
 		anim_timer = 0.2f;
 		
 		Material material = exp_item_manager_script.getMaterial(anim_counter);
