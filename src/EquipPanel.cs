@@ -50,9 +50,8 @@ public class EquipPanel : UnityEngine.MonoBehaviour
 	void SetLineActive (bool _isActive)
 	{
 
-		// The flag starts false and is only set after this check, so this method always returns
-		// here.
-		if(m_LinePosIsDone == false) {
+		// Runs once, as SetFbButtonPos does.
+		if(m_LinePosIsDone == true) {
 			return;		
 		}
 
