@@ -111,4 +111,23 @@ public class EnemyGroupTests
 		}
 		Assert.True(last.Count >= 20);
 	}
+
+	[Fact]
+	public void FormationTwoWavesAlsoFlyTheLastRowOfGuidePathsThirteenAndFourteen()
+	{
+		StartGenerator();	// the scene's model table, with the guide body at 11
+		UnityEngine.Random.seed = 11;	// fixed draws; row 5 comes up within these 30 waves
+
+		// Each wave built as the generator's CreateEnemyGroup builds one of group pattern 2.
+		for (int wave = 0; wave < 30; wave++)
+		{
+			EnemyGroup group = new Enemy_Compliance_Group_02();
+			group.Init();
+			group.Ready(3, 10);
+			PlayerLoop.Step();
+			Assert.True(group.Update());
+		}
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Enemy_Compliance_Ghost_13>());
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Enemy_Compliance_Ghost_14>());
+	}
 }

@@ -1,7 +1,7 @@
 // Rules that the jobs rest on: screen edges and table trig (MyMath), request payload decoding
 // (FacebookJsonCodec, FacebookParamMan), server JSON checks (JsonChecker), the bundle registry and
-// its cache (AssetBundleManager), triangle hits (Line), boss weapon bands (BossCustomizeTable) and
-// effects that remove themselves.
+// its cache (AssetBundleManager), triangle hits (Line), boss weapon bands (BossCustomizeTable),
+// effects that remove themselves and the start frames of experience orbs (ExpItem).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -219,6 +219,25 @@ public class SharedRulesTests
 		Assert.NotEqual(new Color(1f, 0.65f, 0f, 1f), exp.GetComponent<MeshRenderer>().materials[0].color);
 		PlayerLoop.Run(0.2f);
 		Assert.True(limited == null && exp == null);
+	}
+
+	[Fact]
+	public void ExperienceOrbsStartOnEachOfTheSixteenFramesTheItemGeneratorBuilds()
+	{
+		// The scene's ItemGenerator builds the 16 frame materials; an enemy's death drops an orb
+		// from Prefab/Other/ExpItem, whose Start picks its first frame at random.
+		ExpItemManager manager = new GameObject("ItemGenerator").AddComponent<ExpItemManager>();
+		UnityEngine.Random.seed = 7;	// fixed draws; 200 orbs then land on every frame
+		var orbs = new List<GameObject>();
+		for (int i = 0; i < 200; i++)
+			orbs.Add((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/Other/ExpItem")));
+		PlayerLoop.Step();	// ExpItem.Start
+
+		var frames = new HashSet<int>();
+		foreach (GameObject orb in orbs)
+			frames.Add(Array.IndexOf(manager.exp_material, orb.GetComponent<MeshRenderer>().materials[0]));
+		Assert.DoesNotContain(-1, frames);
+		Assert.Equal(16, frames.Count);	// frames 0 to 15, the 16th included
 	}
 
 	// Runs a coroutine on a host object until it ends.
