@@ -1,9 +1,11 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The in-game jobs as the Play scene joins them: the continue screen with and without the
-/// continue purchase, the pause, and the continue after the last life.
+/// continue purchase, the pause, the continue after the last life, the interface's pad side,
+/// the status screen under the shop, the vibration and the boss hit's sound lock.
 /// </summary>
 public class InGameTests
 {
@@ -263,5 +265,87 @@ public class InGameTests
 		Tap("button_spr[1]");
 		Assert.False(generator.enabled);
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	/// <summary>
+	/// With the pad set on the right in the config, the interface GameManager.Init builds puts the
+	/// pause button on the right panel, inside the screen's edge.
+	/// </summary>
+	[Fact]
+	public void PadOnTheRightPutsThePauseButtonInsideTheRightEdge()
+	{
+		SceneInterface();
+		PlayerData.GetInstance().Set(42, PlayerData.CONFIG_PAD_POSITION_MASK);	// the config's pad side
+		ScenePlayer();
+
+		Transform pause = GameObject.Find("button_pause_spr").transform;
+		Assert.Equal("Panel_R", pause.parent.name);
+		Assert.Equal(-45f, pause.localPosition.x);
+	}
+
+	/// <summary>
+	/// The shop opened from the status screen (the pause's) hides the screen's parts, the blade
+	/// icon with them.
+	/// </summary>
+	[Fact]
+	public void ShopOpenedOverTheStatusScreenHidesItsBladeIcon()
+	{
+		SceneInterface();
+		ScenePlayer();
+		new GameObject("Menu_Status(Clone)").AddComponent<ngui_game_status>();
+		PlayerLoop.Step();
+		GameObject blade = GameObject.Find("blade_icon_spr");
+		Assert.True(blade.activeSelf);
+
+		// The shop button, which the screen builds hidden, shown as after a dialog closed over it.
+		GameObject.Find("Panel").transform.Find("shop_spr").gameObject.SetActive(true);
+		Tap("shop_spr");
+		GameObject.Find("Interface_Shop_prefab(Clone)").GetComponent("ngui_shop");	// the status screen reads its shop script
+		Assert.True(PlayerLoop.RunUntil(() => GameManager.Get_DialogActivece(), 2f));	// the shop is up
+		PlayerLoop.Step();
+		Assert.False(blade.activeSelf);
+	}
+
+	/// <summary>
+	/// A vibration asked for 0.5 s (boss_middle's death), with vibration on in the config, still
+	/// runs 0.3 s later as GameManager.Update, called by Play each frame, counts it down.
+	/// </summary>
+	[Fact]
+	public void VibrationAskedForHalfASecondStillRunsAfterAThirdOfASecond()
+	{
+		SceneInterface();
+		ScenePlayer();
+		PlayerData.GetInstance().Set(42, PlayerData.CONFIG_VIBRATION_MASK);
+		GameManager.Set_Viberate(0.5f);
+		for (int i = 0; i < 18; i++) {	// 0.3 s of Play's frames
+			PlayerLoop.Step();
+			GameManager.Update();
+		}
+
+		// Handheld.Vibrate only logs, and the log prints a repeated line once: read the flag.
+		Assert.True((bool)typeof(GameManager).GetField("vibration_flg", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+	}
+
+	/// <summary>
+	/// A boss hit locks its sound for 0.1 s: a second hit four frames (0.067 s) later is not played.
+	/// The AudioSource stand-in records no plays, but a play sets the sound source's volume to the
+	/// sound volume, so a volume changed between the hits shows whether the second one played.
+	/// </summary>
+	[Fact]
+	public void SecondBossHitSoundWithinATenthOfASecondIsNotPlayed()
+	{
+		MySound.Init();
+		// The clip the sound bundle's load puts in; no bundle is loaded here.
+		AudioClip[] clips = (AudioClip[])typeof(MySound).GetField("sSounds", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		clips[(int)MySound.SOUND_LIST.SE_BOSS_HIT] = new AudioClip();
+		AudioSource source = GameObject.Find("Sound(Clone)").GetComponent<AudioSource>();
+
+		MySound.setVolume(10);
+		MySound.Play(MySound.SOUND_LIST.SE_BOSS_HIT, MySound.SOUND_MENU.CREATE_ONCE);	// as Enemy.effectDamage plays it
+		Assert.Equal(1f, source.volume);
+		MySound.setVolume(3);
+		for (int i = 0; i < 4; i++) PlayerLoop.Step();
+		MySound.Play(MySound.SOUND_LIST.SE_BOSS_HIT, MySound.SOUND_MENU.CREATE_ONCE);
+		Assert.Equal(1f, source.volume);
 	}
 }
