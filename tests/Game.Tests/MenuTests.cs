@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// The menu screens as their scenes join them: the title menu and the ranking opened over it, the
-/// sound room, the credits, the tutorial and the stage select.
+/// sound room, the credits, the tutorial, the stage select and the result screen's weapon list.
 /// </summary>
 public class MenuTests : IDisposable
 {
@@ -98,6 +98,22 @@ public class MenuTests : IDisposable
 		}
 		ngui_title.ChangeCollision(true);
 		Assert.Equal("button[3]", TapAt(ScreenOf("button[3]")));
+	}
+
+	/// <summary>The glow over a title button runs through all eight frames of its pattern rows, the last one included.</summary>
+	[Fact]
+	public void TitleButtonGlowShowsAllEightFramesItsLastIncluded()
+	{
+		BuildTitleMenu();
+		UISprite glow = GameObject.Find("btn_anim_obj").GetComponent<UISprite>();
+		HashSet<string> shown = new HashSet<string>();
+		// 4 s, a full cycle (three rows of eight frames, each held for eight frames), so the random start does not matter.
+		for (int i = 0; i < 240; i++) {
+			PlayerLoop.Step();
+			shown.Add(glow.spriteName);
+		}
+		Assert.Contains("type_s_7", shown);
+		Assert.Equal(8, shown.Count);
 	}
 
 	/// <summary>Mouse at a screen point, pressed or released, then the tutorial's frames for 0.6 s, as its scene's root runs them (a page's slide takes 0.5 s).</summary>
@@ -307,5 +323,60 @@ public class MenuTests : IDisposable
 			Assert.True(card.activeSelf);
 			Assert.Equal("Friend" + (i + 1), card.GetComponent<UILabel>().text);
 		}
+	}
+
+	/// <summary>Closing the energy-request dialog opened from the mail icon starts the stage select's request check again: a new stage request reaches the server.</summary>
+	[Fact]
+	public void ClosingTheEnergyRequestDialogSendsANewRequestCheck()
+	{
+		PlayerData.GetInstance().Init();
+		Stg2FacebookMan fb = Stg2FacebookMan.instance;
+		// Ann asks Bob for energy; then Bob, logged in, opens the stage select, whose check shows the mail icon.
+		FacebookAndroid.OpenTestSession("100", "Ann", new Dictionary<string, string> { { "101", "Bob" } });
+		fb.RequestLogin();
+		Assert.True(PlayerLoop.RunUntil(() => !fb.IsWait(), 5f));
+		fb.RequestGetItem(new[] { "101" }, 0);
+		Assert.True(PlayerLoop.RunUntil(() => !fb.IsWait(), 5f));
+		FacebookAndroid.OpenTestSession("101", "Bob", new Dictionary<string, string> { { "100", "Ann" } });
+		fb.RequestLogin();
+		Assert.True(PlayerLoop.RunUntil(() => !fb.IsWait(), 5f));
+		BuildStageSelect();
+		GameObject.Find("Camera").transform.position = new Vector3(0f, 0f, -8f);	// back enough to see the dialog, drawn at z -6
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("MailIcon_spr") != null, 5f));
+		Func<int> checks = () => { lock (server.Requests) return server.Requests.FindAll(p => p == "ggeservlet/stage").Count; };
+		Assert.Equal(1, checks());
+
+		// The icon opens the dialog; its back button (193, 162 on the centre panel) closes it unanswered.
+		TapAt(ScreenOf("MailIcon_spr"));
+		PlayerLoop.Run(1f);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<ngui_energy_request>());
+		TapAt(new Vector3(320f + 193f, 480f + 162f, 0f));
+		Assert.True(PlayerLoop.RunUntil(() => checks() == 2, 3f));
+		Assert.Null(UnityEngine.Object.FindObjectOfType<ngui_energy_request>());
+	}
+
+	/// <summary>The result screen's weapon list paged right and back left: the equipped weapon, in box 0, is described again once page 0 is back.</summary>
+	[Fact]
+	public void WeaponListPagedRightAndBackLeftDescribesTheEquippedWeaponAgain()
+	{
+		PlayerData.GetInstance().Init();
+		// The result scene's NGUI root, its side panels and the equip camera, placed as the UI camera.
+		ServerTests.NguiRoot(-5f);
+		new GameObject("Panel_R").transform.position = new Vector3(320f, 0f, 0f);
+		new GameObject("Panel_L").transform.position = new Vector3(-320f, 0f, 0f);
+		Camera equip = new GameObject("EquipCamera").AddComponent<Camera>();
+		equip.orthographic = true;
+		equip.orthographicSize = 480f;
+		equip.transform.position = new Vector3(0f, 0f, -5f);
+		new GameObject("result2").AddComponent<ngui_result_scene2>();
+		PlayerLoop.Step();
+		Assert.NotNull(GameObject.Find("weapon_param_spr[1]"));	// the equipped weapon's level
+
+		InGameTests.Tap("button_side0");
+		PlayerLoop.Run(1f);
+		Assert.Null(GameObject.Find("weapon_param_spr[1]"));
+		InGameTests.Tap("button_side1");
+		PlayerLoop.Run(1f);
+		Assert.NotNull(GameObject.Find("weapon_param_spr[1]"));
 	}
 }
