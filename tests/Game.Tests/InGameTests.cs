@@ -25,7 +25,7 @@ public class InGameTests
 	// The scene's NGUI parts the continue screen builds on: the root holding the atlas and the
 	// shop panel, and the UI camera its buttons are hit through, under the UI root with the anchored
 	// panels the game's interface (ngui_interface.init) puts its parts on.
-	static void SceneInterface()
+	internal static void SceneInterface()
 	{
 		new GameObject("Interface");
 		new GameObject("Panel_Shop");
@@ -47,7 +47,7 @@ public class InGameTests
 	// GameManager.Init, which registers the player and builds the game's interface before the
 	// player wakes. (The robo's rig, which the gun of the object named "3" looks for, is left out:
 	// the robo is not used here.)
-	static PlayerController ScenePlayer()
+	internal static PlayerController ScenePlayer()
 	{
 		GameObject player = new GameObject("Player", typeof(Player_Blade));
 		GameObject[] children = new GameObject[6];

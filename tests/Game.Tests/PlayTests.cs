@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -5,7 +6,8 @@ using Xunit;
 /// <summary>
 /// The Play scene's boss as EnemyGenerator and Customizer join it: the generator builds the boss
 /// once vanguard time is over and ends the stage when the boss is gone; the surprise (old) boss
-/// spawned by a boss wave is handed on to OldBossScene through GameManager.
+/// spawned by a boss wave is handed on to OldBossScene through GameManager; the mid-boss and the
+/// zako waves of the generator's table; the blast of a flash shot.
 /// </summary>
 public class PlayTests
 {
@@ -173,5 +175,103 @@ public class PlayTests
 		PlayerLoop.Run(1f);
 		Assert.True(shot == null);
 		Assert.Equal(life - 1, GameManager.GetPlayerLife(0));
+	}
+
+	// An enemy of the test's own, tagged and with a collider as the scene's are, that keeps the
+	// damage it is sent.
+	class DamageTaken : MonoBehaviour
+	{
+		public float damage;
+		void AddDamage(float d) { damage += d; }
+	}
+
+	static DamageTaken EnemyAt(Vector3 position)
+	{
+		GameObject enemy = new GameObject("Enemy", typeof(BoxCollider));
+		enemy.tag = "Enemy";
+		enemy.transform.position = position;
+		return enemy.AddComponent<DamageTaken>();
+	}
+
+	/// <summary>
+	/// A flash shot that hits an enemy leaves a blast of its level's range (8 units at level 0):
+	/// another enemy about 7 units from it takes damage too.
+	/// </summary>
+	[Fact]
+	public void FlashShotThatHitsAnEnemyAlsoDamagesAnotherSevenUnitsAway()
+	{
+		GameObject flash = Prefab("Weapon_Flash");
+		flash.AddComponent<SphereCollider>().isTrigger = true;
+		Resources.Load<GameObject>("SpecialShot/Weapon_FlashDeadArea").GetComponent<SphereCollider>();	// the blast's trigger, which its Init sizes
+		DamageTaken hit = EnemyAt(new Vector3(0f, 0f, 3f));
+		DamageTaken near = EnemyAt(new Vector3(7f, 0f, 3f));
+
+		UnityEngine.Object.Instantiate(flash);	// fired from the origin, up the screen into the first enemy
+		PlayerLoop.Run(0.5f);
+		Assert.True(hit.damage > 0f);
+		Assert.True(near.damage > 0f);
+	}
+
+	/// <summary>
+	/// A mid-boss that turns banks into its new heading: flying off sideways, it tilts about its
+	/// x axis.
+	/// </summary>
+	[Fact]
+	public void MidBossThatTurnsSidewaysTiltsAboutItsXAxis()
+	{
+		SceneCustomizer();
+		GameManager.SetStageNumber(1);	// the boss is built, and wanders, on randomness seeded with it
+		typeof(GameManager).GetField("refPlayerTransform", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new GameObject("Player").transform);	// as GameManager.Init sets it
+		EnemyGenerator generator = SceneGenerator(new GameObject[25]);
+		generator.enabled = false;	// the test plays the generator's part for the mid-boss row
+		EnemyGroup wave = (EnemyGroup)typeof(EnemyGenerator).GetField("m_BossMiddleGroup", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+		Random.seed = 0;	// move pattern 1: down the screen, then after 2 s off sideways to a random point
+		wave.Ready(-1, 1);
+
+		Assert.True(PlayerLoop.RunUntil(() => {
+			wave.Update();
+			GameObject boss = GameObject.Find("center_core_C");
+			float tilt = boss == null ? 0f : boss.transform.eulerAngles.x;
+			return Mathf.Min(tilt, 360f - tilt) > 10f;
+		}, 3f));
+	}
+
+	/// <summary>
+	/// OldBossScene's Start first waits a second for the power-up boxes to go; until it has
+	/// cleared the field, its Update leaves the boss and the player alone.
+	/// </summary>
+	[Fact]
+	public void OldBossSceneTouchesNothingUntilStartHasClearedTheField()
+	{
+		InGameTests.SceneInterface();
+		PlayerController player = InGameTests.ScenePlayer();
+		GameObject boss = new GameObject("OldBoss");
+		GameManager.Set_OldBossObject(boss);
+		Vector3 start = player.transform.position;
+
+		new GameObject("OldBossCtrl").AddComponent<OldBossScene>();	// as the old boss wave makes it
+		PlayerLoop.Run(0.9f);
+		Assert.Equal(Vector3.one, boss.transform.localScale);	// not yet shrunk for its grow-in
+		Assert.Equal(start, player.transform.position);	// not yet drawn to its place for the intro
+	}
+
+	/// <summary>
+	/// The generator's table gives the zako waves after the mid-boss a random model, as it does
+	/// the ones before.
+	/// </summary>
+	[Fact]
+	public void ZakoWavesAfterTheMidBossGetRandomModels()
+	{
+		new GameObject("BossCustmizer").AddComponent<Customizer>().enabled = false;
+		GameManager.SetStageNumber(1);
+		Random.seed = 5;	// fixed draws: the waves after the mid-boss get models 3, 6 and 7 (none has pattern 14, which takes model 10)
+		EnemyGenerator generator = SceneGenerator(new GameObject[25]);
+
+		int[][] table = (int[][])typeof(EnemyGenerator).GetField("enemyTable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+		int middle = System.Array.FindIndex(table, row => row[(int)EnemyGenerator.CREATE_PARAM.KIND] == (int)EnemyGenerator.ENEMY_KIND.MIDDLE);
+		int[] models = table.Skip(middle + 1).Where(row => row[(int)EnemyGenerator.CREATE_PARAM.KIND] == (int)EnemyGenerator.ENEMY_KIND.STG_1_ZAKO)
+			.Select(row => row[(int)EnemyGenerator.CREATE_PARAM.MODEL_INDEX]).ToArray();
+		Assert.Equal(3, models.Length);
+		Assert.Contains(models, m => m != 0);
 	}
 }
