@@ -306,7 +306,7 @@ public class MenuTests : IDisposable
 		data.SetUser(1, "200");
 		FacebookAndroid.OpenTestSession("100", "Ann", friends);
 		Stg2FacebookMan.instance.RequestLogin();
-		Assert.True(PlayerLoop.RunUntil(() => !Stg2FacebookMan.instance.IsWait(), 5f));
+		SocialTests.Finish(Stg2FacebookMan.instance);
 		BuildStageSelect();
 		PlayerLoop.Run(2f);
 
@@ -332,14 +332,14 @@ public class MenuTests : IDisposable
 		PlayerData.GetInstance().Init();
 		Stg2FacebookMan fb = Stg2FacebookMan.instance;
 		// Ann asks Bob for energy; then Bob, logged in, opens the stage select, whose check shows the mail icon.
-		FacebookAndroid.OpenTestSession("100", "Ann", new Dictionary<string, string> { { "101", "Bob" } });
+		FacebookAndroid.OpenTestSession("100", "Ann", SocialTests.Friends("101", "Bob"));
 		fb.RequestLogin();
-		Assert.True(PlayerLoop.RunUntil(() => !fb.IsWait(), 5f));
+		SocialTests.Finish(fb);
 		fb.RequestGetItem(new[] { "101" }, 0);
-		Assert.True(PlayerLoop.RunUntil(() => !fb.IsWait(), 5f));
-		FacebookAndroid.OpenTestSession("101", "Bob", new Dictionary<string, string> { { "100", "Ann" } });
+		SocialTests.Finish(fb);
+		FacebookAndroid.OpenTestSession("101", "Bob", SocialTests.Friends("100", "Ann"));
 		fb.RequestLogin();
-		Assert.True(PlayerLoop.RunUntil(() => !fb.IsWait(), 5f));
+		SocialTests.Finish(fb);
 		BuildStageSelect();
 		GameObject.Find("Camera").transform.position = new Vector3(0f, 0f, -8f);	// back enough to see the dialog, drawn at z -6
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("MailIcon_spr") != null, 5f));

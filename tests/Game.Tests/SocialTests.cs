@@ -18,13 +18,13 @@ public class SocialTests
 	}
 
 	// Runs frames until the manager's sequence ends; returns its result.
-	static bool Finish(Stg2FacebookMan fb)
+	internal static bool Finish(Stg2FacebookMan fb)
 	{
 		Assert.True(PlayerLoop.RunUntil(() => !fb.IsWait(), 5f));
 		return fb.IsResult();
 	}
 
-	static Dictionary<string, string> Friends(params string[] idName)
+	internal static Dictionary<string, string> Friends(params string[] idName)
 	{
 		Dictionary<string, string> d = new Dictionary<string, string>();
 		for (int i = 0; i < idName.Length; i += 2) d[idName[i]] = idName[i + 1];
