@@ -10,10 +10,10 @@ public class WwwServerTimeData : MonoSingleton<WwwServerTimeData>
 	/// </summary>
 	public bool SetBattingData( string json )
 	{
-		LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject( json );
-
 		if( !checkJson( json ) )
 			return false;
+
+		LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject( json );
 
 		m_ServerTime	= (string)jsonData[ "server_time" ];
 

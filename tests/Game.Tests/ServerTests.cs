@@ -281,6 +281,16 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
+	public void ServerTimeReplyThatIsNotJsonFailsWithoutThrowing()
+	{
+		Assert.True(Exchange(NetworkUtility.eStub.SERVER_TIME, null));
+		DateTime.Parse(WwwServerTimeData.instance.GetServerTime());
+
+		// An error page instead of JSON, as NetworkUtility hands www.text on.
+		Assert.False(WwwServerTimeData.instance.SetBattingData("<html>503 Service Unavailable</html>"));
+	}
+
+	[Fact]
 	public void InitFailsWhenTheServerIsDown()
 	{
 		server.Stop();
