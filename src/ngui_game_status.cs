@@ -409,12 +409,6 @@ public class ngui_game_status : MonoBehaviour
     //オブジェクト表示
     void disp_ObjectParts(bool flg)
     {
-        // Data is refreshed before showing, so reopening after the shop reflects any purchases.
-        if (flg == true)
-        {
-            change_subweapon_powerup_gauge();
-        }
-
         title_plate_spr.SetActiveRecursively(flg);
         back_button_spr.SetActiveRecursively(flg);
         shop_spr.SetActiveRecursively(flg);
@@ -441,6 +435,13 @@ public class ngui_game_status : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             shield_num_spr[i].SetActiveRecursively(flg);
+        }
+
+        // Data is refreshed after showing, so reopening after the shop reflects any purchases and
+        // Set_SkillParam hides the skill rows the weapon does not fill again.
+        if (flg == true)
+        {
+            change_subweapon_powerup_gauge();
         }
     }
 

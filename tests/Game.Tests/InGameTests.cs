@@ -285,13 +285,15 @@ public class InGameTests
 
 	/// <summary>
 	/// The shop opened from the status screen (the pause's) hides the screen's parts, the blade
-	/// icon with them.
+	/// icon with them; closed, it shows them again, but not a skill row the weapon does not fill.
 	/// </summary>
 	[Fact]
-	public void ShopOpenedOverTheStatusScreenHidesItsBladeIcon()
+	public void ShopOverTheStatusScreenHidesItsBladeIconAndClosingItLeavesEmptySkillRowsHidden()
 	{
 		SceneInterface();
 		ScenePlayer();
+		PlayerData.GetInstance().weapon_box_Contents_Set(0, 10);	// a level 2 weapon: two skills
+		PlayerData.GetInstance().setPlayerEquipWeapon(0);
 		new GameObject("Menu_Status(Clone)").AddComponent<ngui_game_status>();
 		PlayerLoop.Step();
 		GameObject blade = GameObject.Find("blade_icon_spr");
@@ -304,6 +306,15 @@ public class InGameTests
 		Assert.True(PlayerLoop.RunUntil(() => GameManager.Get_DialogActivece(), 2f));	// the shop is up
 		PlayerLoop.Step();
 		Assert.False(blade.activeSelf);
+		PlayerLoop.Run(1f);	// slid in
+		Tap("backbtn_spr");
+		Assert.True(PlayerLoop.RunUntil(() => !GameManager.Get_DialogActivece(), 3f));
+		PlayerLoop.Step();
+
+		// Shown again: the third skill row, which the weapon does not fill, stays hidden.
+		Assert.True(blade.activeSelf);
+		Assert.NotNull(GameObject.Find("sub_weapon_skill_spr1"));
+		Assert.Null(GameObject.Find("sub_weapon_skill_spr2"));
 	}
 
 	/// <summary>
