@@ -35,6 +35,12 @@ public class Enemy_Compliance_Ghost_00 : Enemy_Compliance_Ghost {
 		// rate.
 		pos.z -= speed;
 		refTransform.position = pos;
+		
+		// 画面下に出たなら
+		if ( pos.z < bottom )
+		{
+			set_ScreenOut_Flg( true );
+		}
 	}
 	
 	public void TestMessage ()

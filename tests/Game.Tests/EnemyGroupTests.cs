@@ -130,4 +130,19 @@ public class EnemyGroupTests
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Enemy_Compliance_Ghost_13>());
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Enemy_Compliance_Ghost_14>());
 	}
+
+	[Fact]
+	public void RingWaveGuideThatFallsPastTheBottomEdgeIsMarkedOffScreen()
+	{
+		StartGenerator();
+		// Built as CreateEnemyGroup builds group pattern 0 with ghost type 0; the guide moves on its own.
+		EnemyGroup group = new Enemy_Compliance_Group_00();
+		group.Init();
+		group.SetGhostType(0);
+		group.Ready(3, 8);
+		Enemy_Compliance_Ghost guide = UnityEngine.Object.FindObjectsOfType<Enemy_Compliance_Ghost_00>()[0];
+
+		Assert.True(PlayerLoop.RunUntil(() => guide.transform.position.z < MyMath.GetScreenBottomOfWorld(), 30f));
+		Assert.True(guide.get_ScreenOut_Flg());
+	}
 }
