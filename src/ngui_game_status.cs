@@ -438,7 +438,7 @@ public class ngui_game_status : MonoBehaviour
         }
 
         // Data is refreshed after showing, so reopening after the shop reflects any purchases and
-        // Set_SkillParam hides the skill rows the weapon does not fill again.
+        // Set_SkillParam hides again the skill rows that the weapon does not fill.
         if (flg == true)
         {
             change_subweapon_powerup_gauge();
